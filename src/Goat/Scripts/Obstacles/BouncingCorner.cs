@@ -1,0 +1,29 @@
+using UnityEngine;
+
+public class BouncingCorner : MonoBehaviour {
+	public bool isStun;
+	public Vector2 tumble = new Vector2(1, 4);
+
+	void Start () {
+		gameObject.SetActive(false);
+	}
+
+	void Update () {
+
+	}
+
+	void OnCollisionEnter2D(Collision2D coll) {
+		if (coll.gameObject.tag == Tags.Player){
+			GoatControls _goat = coll.gameObject.GetComponent<GoatControls>();
+			Vector3 _normal = coll.contacts[0].normal;
+			if(isStun){
+				_goat.cornerContact(true, new Vector2(tumble.x, tumble.y));
+			}
+			else{
+				_goat.cornerContact(false, new Vector2(tumble.x, tumble.y));
+			}
+			gameObject.SetActive(false);
+		}
+	}
+
+}
