@@ -12,7 +12,8 @@ public class GoatControls : MonoBehaviour {
 		ShakeOff,
 		Grabbed,
         Twist,
-		Dead
+		Dead,
+		Fat
 	}
 
 	public float speedDampTime = 0.1f;
@@ -1371,7 +1372,7 @@ public class GoatControls : MonoBehaviour {
 			Pickup comp = pickup.GetComponent<Pickup>();
 			if(comp != null)
 			{
-				if(comp.pickupType == Pickup.PickupType.Gold)
+				if(comp.pickupType == Pickup.PickupType.GoldRecord)
 				{
 					comp.ConvertToPlatinum();
 				}

@@ -21,7 +21,7 @@ public class IAP_List : MonoBehaviour {
 				newButton.GetComponent<IAPControlItem>().setCurrency(i.name, i.quantity, price, i.avatar, i.itemId);
 			}else{
 				Powerup.PowerupType powerup = (Powerup.PowerupType)int.Parse(i.itemId);
-				if(powerup < Powerup.PowerupType.CHANCE){
+				if(powerup < Powerup.PowerupType.Count){
 					bool locked = !PlayerData.PowerupUnlocked(powerup);
 					int lvl = PlayerData.GetPowerupLevel(powerup);
 					newButton.GetComponent<IAPControlItem>().setItems(i.avatar, lvl, i.itemId, locked);

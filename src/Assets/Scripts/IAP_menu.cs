@@ -126,7 +126,7 @@ public class IAPControlItem : MonoBehaviour {
 		int price = 0;
 		bool chance = false;
 		Powerup.PowerupType type = (Powerup.PowerupType)itemId;
-		if(type < Powerup.PowerupType.CHANCE){
+		if(type < Powerup.PowerupType.Count){
 			price = TuningData.PowerupLevelPrices[curLevel];
 		}else{
 			price = TuningData.PowerupChancePrices[curLevel];
