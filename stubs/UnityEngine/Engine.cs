@@ -157,7 +157,7 @@ public static class Engine {
 		foreach (var b in cs.OfType<MonoBehaviour>()) if ((b.st & 4) != 0) { b.st &= ~4; Send(b, "OnDisable"); }
 		foreach (var b in cs.OfType<MonoBehaviour>()) { if ((b.st & 1) != 0) Send(b, "OnDestroy"); Stop(k => (object)k.b == b); }
 		foreach (var x in cs) x.dead = true;
-		if (c != null) { c.go.comps.Remove(c); return; }
+		if ((object)c != null) { c.go.comps.Remove(c); return; }
 		foreach (var t in g.transform.Tree()) { t.go.dead = true; Objects.Remove(t.go); }
 		var p = g.transform.p;
 		if ((object)p != null) p.kids.Remove(g.transform);
@@ -197,6 +197,7 @@ public static class Engine {
 		var a = v as Array;
 		if (a != null && a.Rank == 1) { var n = (Array)a.Clone(); for (int i = 0; i < n.Length; i++) n.SetValue(Map(a.GetValue(i), m), i); return n; }
 		var t = v.GetType();
+		if (t.IsClass && !(v is Object) && t.Assembly != typeof(object).Assembly && t.IsDefined(typeof(SerializableAttribute), false)) { var n = RuntimeHelpers.GetUninitializedObject(t); Copy(v, n, m); return n; }
 		if (!t.IsGenericType) return v;
 		var gt = t.GetGenericTypeDefinition();
 		if (gt == typeof(List<>)) { var n = (IList)Activator.CreateInstance(t); foreach (var x in (IList)v) n.Add(Map(x, m)); return n; }
