@@ -17,7 +17,7 @@ public static partial class Scenes
 		Add<TriggerVenueArrival>(Body("Venue", end, null, 10, 0, true));
 		Add<MinigamePortal>(portal, x => x.playerReturnPosition = Make("ReturnPoint", portal, null, true, 3));
 		Controller(false, smoke, Enumerable.Range(1, 6).Select(RunModule).ToArray(), end);
-		Hud(game, goat);
+		Hud(Hold(game), goat);
 	}
 
 	static void Minigame()
@@ -26,7 +26,16 @@ public static partial class Scenes
 		GameObject end = Module("MiniEndModule", 1000);
 		Add<EndMiniGameTrigger>(Body("FinishLine", end, null, 10, 0, true));
 		Controller(true, null, Enumerable.Range(1, 6).Select(NoteModule).ToArray(), end);
-		Hud(Make("Game"), goat);
+		Hud(Hold(Make("Game")), goat);
+	}
+
+	// the game world stands under the HUD's Game object: the HUD shows it at its start, or when the cutscene ends
+	static GameObject Hold(GameObject game)
+	{
+		game.SetActive(false);
+		foreach (GameObject g in Engine.Objects.Where(o => o.transform.parent == null && new[] { "Goat", "BlackSmoke", "StartModule", "ModuleController", "ObjectController" }.Contains(o.name)).ToList())
+			g.transform.parent = game.transform;
+		return game;
 	}
 
 	// as many modules as the longest goal takes, so that ModuleController need not reuse one

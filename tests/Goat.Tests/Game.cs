@@ -15,9 +15,9 @@ public static class Game
 	static bool registered;
 	public static StringWriter Errors;
 
-	public static void Start(bool tutorialDone = false)
+	public static void Start(bool tutorialDone = false, string dir = null)
 	{
-		string dir = Path.Combine(Path.GetTempPath(), "goat-tests", Guid.NewGuid().ToString("N"));
+		dir = dir ?? Path.Combine(Path.GetTempPath(), "goat-tests", Guid.NewGuid().ToString("N"));
 		System.Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
 		Engine.Reset();
 		Console.SetError(Errors = new StringWriter());
@@ -46,7 +46,7 @@ public static class Game
 		string output = "";
 		foreach (string line in lines) output += Commands.Do(line) + "\n";
 		Assert.DoesNotContain("error in", output);
-		Assert.Equal("", Errors.ToString());
+		Assert.True(Errors.ToString() == "", Errors.ToString());
 		return output;
 	}
 

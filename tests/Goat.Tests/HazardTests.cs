@@ -1,0 +1,124 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class HazardTests
+{
+	static GoatControls Goat { get { return Game.Get<GoatControls>("Goat"); } }
+	static int N(string name) { return Engine.Objects.Count(g => g.name == name && g.activeInHierarchy); }
+	static float X(string name) { return Commands.Find(name).transform.position.x; }
+
+	static void Play(params string[] before)
+	{
+		Game.Start(true);
+		Game.Do(before);
+		Game.Do("send PlayButton OnClick", "wait 0.1", "send LevelItem(Clone) LaunchScene", "wait 3", "send SkipCutscene OnClick", "wait 1");
+	}
+
+	static void Until(Func<bool> done)
+	{
+		for (int i = 0; i < 300 && !done(); i++) Game.Do("wait 0.1");
+		Assert.True(done());
+	}
+
+	[Fact]
+	public void RamBreaksTheCrateAShieldTakesTheHitElseTheGoatTumblesAndLosesRecords()
+	{
+		Play();
+		int crates = N("Crate"), fences = N("Fence");
+		Game.Do("touch RamButton 900 300", "release RamButton 900 300", "wait 0.1", "hit Crate", "wait 0.1");
+		Assert.Equal(crates - 1, N("Crate"));
+		Game.Do("wait 2", "hit ShieldPowerup", "hit Crate", "wait 0.1");
+		Assert.Equal(crates - 2, N("Crate"));
+		Assert.False(Goat.shieldEffect.activeSelf);
+		Assert.Equal(750, PlayerData.SoftCurrency);
+		int coins = N("Coin(Clone)");
+		Game.Do("hit Fence", "wait 0.1");
+		Assert.Equal(coins + 5, N("Coin(Clone)"));
+		Assert.Equal(fences, N("Fence"));
+		Assert.Contains("Records: 745", Game.Do("wait 1", "show"));
+	}
+
+	[Fact]
+	public void UnrammedCrateBlocksRageSmashesAndSpikesKillEvenARam()
+	{
+		Play();
+		int crates = N("Crate"), fences = N("Fence");
+		Game.Do("hit Crate", "wait 0.1");
+		Assert.Equal(crates, N("Crate"));
+		Game.Do("hit RagePowerup", "hit Fence", "wait 0.1");
+		Assert.Equal(fences - 1, N("Fence"));
+		Assert.Equal(750, PlayerData.SoftCurrency);
+		Game.Do("wait 6", "touch RamButton 900 300", "release RamButton 900 300", "wait 0.1", "hit Spikes", "wait 0.1");
+		Assert.Equal(GoatControls.GoatState.Dead, GoatControls.goatState);
+		Assert.Equal(735, PlayerData.SoftCurrency);
+	}
+
+	[Theory]
+	[InlineData("DangerBlock", "735")]
+	[InlineData("Pit", "750")]
+	public void DangerAndPitKillAndTheResultsShow(string danger, string records)
+	{
+		Play();
+		Game.Do("hit " + danger, "wait 1");
+		Assert.Equal(GoatControls.GoatState.Dead, GoatControls.goatState);
+		Assert.Null(Commands.Find("Results"));
+		Game.Do("wait 1");
+		Assert.Equal(records, Game.Text("TotalRecords"));
+	}
+
+	[Theory]
+	[InlineData(1, false)]
+	[InlineData(2, true)]
+	public void AShieldFromLevelTwoKnocksTheSmokeBack(int upgrades, bool saved)
+	{
+		Play(new[] { "send UpgradesButton OnClick", "wait 0.1" }.Concat(Enumerable.Repeat("send Background OnClick", upgrades)).ToArray());
+		float x = X("BlackSmoke");
+		Game.Do("hit ShieldPowerup", "wait 0.1");
+		// the smoke's first touch only (hit sends Stay too, in which the smoke always kills)
+		Goat.SendMessage("OnTriggerEnter2D", Commands.Find("BlackSmoke").GetComponent<Collider2D>());
+		Game.Do("wait 0.1");
+		Assert.Equal(saved, GoatControls.goatState != GoatControls.GoatState.Dead);
+		Assert.Equal(saved, X("BlackSmoke") < x - 4);
+		Assert.Equal(!saved, Goat.shieldEffect.activeSelf);
+	}
+
+	[Fact]
+	public void EnemiesHurtUnlessRammedSwoopersGrabAndThrowersThrow()
+	{
+		Play();
+		int throwers = N("Thrower");
+		Game.Do("hit Thrower", "wait 0.1");
+		Assert.Equal(GoatControls.GoatState.Stunned, GoatControls.goatState);
+		Assert.Equal(745, PlayerData.SoftCurrency);
+		Game.Do("wait 3", "touch RamButton 900 300", "release RamButton 900 300", "wait 0.1", "hit Thrower", "wait 0.1");
+		Assert.Equal(throwers - 1, N("Thrower"));
+		Until(() => Goat.transform.position.x > X("Seagull") - 2);
+		Game.Do("hit Seagull", "wait 0.1");
+		Assert.True(Goat.IsGrabbed());
+		float y = Commands.Find("Seagull2").transform.position.y;
+		Game.Do("wait 1");
+		Assert.False(Goat.IsGrabbed());
+		Assert.True(Commands.Find("Seagull2").transform.position.y > y + 2);
+		Until(() => N("Pot(Clone)") > 0);
+		Game.Do("hit Pot(Clone)", "wait 0.1");
+		Assert.Equal(GoatControls.GoatState.Dead, GoatControls.goatState);
+	}
+
+	[Fact]
+	public void AShieldTakesAnEnemyOrAPot()
+	{
+		Play();
+		int throwers = N("Thrower");
+		Game.Do("hit ShieldPowerup", "hit Thrower", "wait 0.1");
+		Assert.Equal(throwers - 1, N("Thrower"));
+		Assert.False(Goat.HasShield());
+		Game.Do("hit ShieldPowerup", "touch RamButton 900 300", "release RamButton 900 300");
+		Until(() => N("Pot(Clone)") > 0);
+		Game.Do("hit Pot(Clone)", "wait 0.1");
+		Assert.False(Goat.HasShield());
+		Assert.Equal(GoatControls.GoatState.Ready, GoatControls.goatState);
+		Assert.Equal(750, PlayerData.SoftCurrency);
+	}
+}
