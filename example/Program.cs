@@ -1,3 +1,4 @@
+// The start: does Unity's part for this game (loads Splash, runs the frame loop, plays the player's input from standard input).
 using System;
 using UnityEngine;
 

@@ -1,3 +1,4 @@
+// The scenes the game loads by name, built in code as the scene files would hold them (art blank).
 using System;
 using System.Linq;
 using UnityEngine;

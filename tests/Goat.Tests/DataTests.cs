@@ -5,14 +5,6 @@ using Xunit;
 
 public class DataTests
 {
-	static string Out(params string[] lines)
-	{
-		TextWriter o = Console.Out;
-		StringWriter w = new StringWriter();
-		Console.SetOut(w);
-		try { return Game.Do(lines) + w; } finally { Console.SetOut(o); }
-	}
-
 	[Fact]
 	public void PlayerDataIsWrittenAndReadBackOnTheNextStart()
 	{
@@ -36,8 +28,8 @@ public class DataTests
 	public void ScreensAndLevelStartsLogTheirFlurryEvents()
 	{
 		Game.Start(true);
-		Assert.Contains("Flurry event: Display_Band", Out("send StickersButton OnClick"));
-		Assert.Contains("Flurry event: A1Level1", Out("send CloseStickers OnClick", "send PlayButton OnClick", "wait 0.1", "send PlayLevel OnClick", "wait 1"));
+		Assert.Contains("Flurry event: Display_Band", Game.Out("send StickersButton OnClick"));
+		Assert.Contains("Flurry event: A1Level1", Game.Out("send CloseStickers OnClick", "send PlayButton OnClick", "wait 0.1", "send PlayLevel OnClick", "wait 1"));
 	}
 
 	[Fact]
@@ -50,8 +42,8 @@ public class DataTests
 		Game.Do("send StopButton OnClick", "hit Pit", "wait 2");
 		Assert.False(Everyplay.IsRecording());
 		Assert.NotNull(Commands.Find("RecordButton"));
-		Assert.DoesNotContain("sharing", Out("send UploadButton OnClick"));
-		Assert.Contains("Everyplay: would play the last recording", Out("send WatchButton OnClick"));
-		Assert.Contains("Everyplay: would show the sharing window", Out("send UploadButton OnClick"));
+		Assert.DoesNotContain("sharing", Game.Out("send UploadButton OnClick"));
+		Assert.Contains("Everyplay: would play the last recording", Game.Out("send WatchButton OnClick"));
+		Assert.Contains("Everyplay: would show the sharing window", Game.Out("send UploadButton OnClick"));
 	}
 }

@@ -50,6 +50,15 @@ public static class Game
 		return output;
 	}
 
+	// the player's input, with what the game printed meanwhile
+	public static string Out(params string[] lines)
+	{
+		TextWriter o = Console.Out;
+		StringWriter w = new StringWriter();
+		Console.SetOut(w);
+		try { return Do(lines) + w; } finally { Console.SetOut(o); }
+	}
+
 	public static T Get<T>(string name) where T : Component
 	{
 		GameObject go = Commands.Find(name);

@@ -5,14 +5,6 @@ using Xunit;
 
 public class MenuTests
 {
-	static string Out(params string[] lines)
-	{
-		TextWriter o = Console.Out;
-		StringWriter w = new StringWriter();
-		Console.SetOut(w);
-		try { return Game.Do(lines) + w; } finally { Console.SetOut(o); }
-	}
-
 	[Fact]
 	public void MenuButtonsOpenAndCloseTheirPanels()
 	{
@@ -79,12 +71,12 @@ public class MenuTests
 		Game.Start(true);
 		string s = Game.Do("send MusicButton OnClick", "wait 0.1", "show");
 		Assert.Contains("FarmSong: Barnyard Stomp by The Hay Bales", s);
-		Assert.Contains("Application.OpenURL: would open https://example.com/songs/barnyard-stomp", Out("send FarmSong OnClick"));
-		Assert.DoesNotContain("OpenURL", Out("send CitySong OnClick"));
+		Assert.Contains("Application.OpenURL: would open https://example.com/songs/barnyard-stomp", Game.Out("send FarmSong OnClick"));
+		Assert.DoesNotContain("OpenURL", Game.Out("send CitySong OnClick"));
 		// City (its song has no link) as if the farm were done
 		PlayerData.CurrentEnvironmentLevel = 1;
 		Game.Do("send CloseMusic OnClick", "send PlayButton OnClick", "wait 0.1", "send PlayLevel#2 OnClick", "wait 1", "send SkipCutscene OnClick", "wait 1", "hit Pit", "wait 2");
 		Assert.Equal("Now playing: Concrete Hooves by Billy and the Kids. Coming soon.", Game.Text("SongLabel"));
-		Assert.DoesNotContain("OpenURL", Out("send BuySongButton OnClick"));
+		Assert.DoesNotContain("OpenURL", Game.Out("send BuySongButton OnClick"));
 	}
 }
