@@ -24,9 +24,6 @@ public class Object {
 	public static void Destroy(Object o, float t) { Engine.Later(t, () => Engine.Destroy(o)); }
 	public static void DestroyImmediate(Object o) { Engine.Kill(o); }
 	public static void DontDestroyOnLoad(Object o) { (o as GameObject ?? ((Component)o).go).keep = true; }
-	public static Object[] FindObjectsOfType(Type t) { return Engine.Objects.Where(g => g.activeInHierarchy).SelectMany(g => g.comps).Where(c => t.IsInstanceOfType(c) && (!(c is Behaviour) || ((Behaviour)c).enabled)).ToArray(); }
-	public static Object FindObjectOfType(Type t) { return FindObjectsOfType(t).FirstOrDefault(); }
-	public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 }
 
 public sealed class GameObject : Object {
@@ -60,14 +57,8 @@ public sealed class GameObject : Object {
 	public T[] GetComponents<T>() where T : Component { return comps.OfType<T>().ToArray(); }
 	public T[] GetComponentsInChildren<T>(bool all = false) where T : Component { return transform.Tree().Where(t => all || t.go.activeInHierarchy).SelectMany(t => t.go.comps.OfType<T>()).ToArray(); }
 	public T GetComponentInChildren<T>(bool all = false) where T : Component { return GetComponentsInChildren<T>(all).FirstOrDefault(); }
-	public T GetComponentInParent<T>() where T : Component {
-		for (var t = transform; (object)t != null; t = t.p) { Component c = t.go.GetComponent<T>(); if (c != null) return (T)c; }
-		return null;
-	}
 	public void SendMessage(string m, object v = null, SendMessageOptions o = 0) { if (activeInHierarchy) foreach (var c in comps.ToArray()) Engine.Send(c, m, v); }
 	public void SendMessage(string m, SendMessageOptions o) { SendMessage(m, null, o); }
-	public void BroadcastMessage(string m, object v = null, SendMessageOptions o = 0) { foreach (var t in transform.Tree()) t.go.SendMessage(m, v, o); }
-	public bool CompareTag(string t) { return tag == t; }
 	public static GameObject Find(string n) { return Engine.Objects.FirstOrDefault(g => g.nm == n && g.activeInHierarchy); }
 	public static GameObject FindGameObjectWithTag(string t) { return Engine.Objects.FirstOrDefault(g => g.tag == t && g.activeInHierarchy); }
 	public static GameObject FindWithTag(string t) { return FindGameObjectWithTag(t); }
@@ -89,16 +80,13 @@ public class Component : Object {
 	public Transform transform { get { return go.transform; } }
 	public override string name { get { return go.nm; } set { go.nm = value; } }
 	public string tag { get { return go.tag; } set { go.tag = value; } }
-	public bool CompareTag(string t) { return go.tag == t; }
 	public Component GetComponent(Type t) { return go.GetComponent(t); }
 	public T GetComponent<T>() where T : Component { return go.GetComponent<T>(); }
 	public T[] GetComponents<T>() where T : Component { return go.GetComponents<T>(); }
 	public T GetComponentInChildren<T>(bool all = false) where T : Component { return go.GetComponentInChildren<T>(all); }
 	public T[] GetComponentsInChildren<T>(bool all = false) where T : Component { return go.GetComponentsInChildren<T>(all); }
-	public T GetComponentInParent<T>() where T : Component { return go.GetComponentInParent<T>(); }
 	public void SendMessage(string m, object v = null, SendMessageOptions o = 0) { go.SendMessage(m, v, o); }
 	public void SendMessage(string m, SendMessageOptions o) { go.SendMessage(m, null, o); }
-	public void BroadcastMessage(string m, object v = null, SendMessageOptions o = 0) { go.BroadcastMessage(m, v, o); }
 	public Rigidbody2D rigidbody2D { get { return go.rigidbody2D; } }
 	public Collider collider { get { return go.collider; } }
 	public Collider2D collider2D { get { return go.collider2D; } }

@@ -127,8 +127,6 @@ public static class PlayerPrefs {
 	public static void SetFloat(string k, float v) { D[k] = v; }
 	public static void SetString(string k, string v) { D[k] = v ?? ""; }
 	public static bool HasKey(string k) { return D.ContainsKey(k); }
-	public static void DeleteKey(string k) { D.Remove(k); }
-	public static void DeleteAll() { D.Clear(); }
 }
 
 public static class Resources {

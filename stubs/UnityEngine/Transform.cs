@@ -26,12 +26,6 @@ public class Transform : Component, IEnumerable {
 	public Transform GetChild(int i) { return kids[i]; }
 	public IEnumerator GetEnumerator() { return kids.ToList().GetEnumerator(); }
 	internal IEnumerable<Transform> Tree() { yield return this; foreach (var k in kids.ToArray()) foreach (var t in k.Tree()) yield return t; }
-	public bool IsChildOf(Transform t) { for (var x = this; x; x = x.p) if (x == t) return true; return false; }
-	public Transform Find(string n) {
-		var t = this;
-		foreach (var s in n.Split('/')) if ((t = t.kids.FirstOrDefault(k => k.name == s)) == null) return null;
-		return t;
-	}
 	public void SetParent(Transform v, bool stay = true) {
 		Vector3 wp = position, ws = lossyScale; var wr = rotation;
 		if (p) p.kids.Remove(this);
