@@ -24,52 +24,39 @@ public class BoxCollider : Collider { public Vector3 center, size = Vector3.one;
 public class Collider2D : Behaviour { public bool isTrigger; }
 public class BoxCollider2D : Collider2D { public Vector2 center, size = Vector2.one; }
 public class CircleCollider2D : Collider2D { public Vector2 center; public float radius = .5f; }
-public struct ContactPoint2D { public Vector2 point, normal; public Collider2D collider, otherCollider; }
+public struct ContactPoint2D { public Vector2 point, normal; public Collider2D collider; }
 public class Collision2D {
 	public Collision2D(GameObject g, Vector2 n) { gameObject = g; contacts = new[] { new ContactPoint2D { point = g.transform.position, normal = n, collider = g.GetComponent<Collider2D>() } }; }
 	public GameObject gameObject { get; private set; }
 	public ContactPoint2D[] contacts { get; private set; }
 	public Transform transform { get { return gameObject.transform; } }
 	public Collider2D collider { get { return gameObject.GetComponent<Collider2D>(); } }
-	public Rigidbody2D rigidbody { get { return gameObject.GetComponent<Rigidbody2D>(); } }
 }
 
 public class Camera : Behaviour {
-	public bool orthographic = true;
 	public float orthographicSize = 5, depth;
-	public Color backgroundColor;
 	public float aspect { get { return (float)Screen.width / Screen.height; } }
 	public static Camera main { get { return Engine.Objects.Where(g => g.tag == "MainCamera" && g.activeInHierarchy).Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c && c.enabled); } }
 	public Vector3 WorldToViewportPoint(Vector3 p) { var c = transform.position; var h = 2 * orthographicSize; return new Vector3((p.x - c.x) / (h * aspect) + .5f, (p.y - c.y) / h + .5f, p.z - c.z); }
 	public Vector3 ViewportToWorldPoint(Vector3 v) { var c = transform.position; var h = 2 * orthographicSize; return new Vector3(c.x + (v.x - .5f) * h * aspect, c.y + (v.y - .5f) * h, c.z + v.z); }
-	public Vector3 WorldToScreenPoint(Vector3 p) { var v = WorldToViewportPoint(p); return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z); }
-	public Vector3 ScreenToWorldPoint(Vector3 s) { return ViewportToWorldPoint(new Vector3(s.x / Screen.width, s.y / Screen.height, s.z)); }
 }
 
-public struct AnimatorStateInfo { internal string n; public bool IsName(string s) { return s == n; } }
 public class Animator : Behaviour {
 	Dictionary<string, object> ps = new Dictionary<string, object>();
 	string state;
 	public float speed = 1;
 	T Get<T>(string n) { object o; return ps.TryGetValue(n, out o) && o is T ? (T)o : default(T); }
 	public void SetBool(string n, bool v) { ps[n] = v; }
-	public bool GetBool(string n) { return Get<bool>(n); }
 	public void SetFloat(string n, float v) { ps[n] = v; }
 	public void SetFloat(string n, float v, float damp, float dt) { var c = Get<float>(n); ps[n] = damp > 0 ? c + (v - c) * Mathf.Clamp01(dt / damp) : v; }
 	public float GetFloat(string n) { return Get<float>(n); }
-	public void SetInteger(string n, int v) { ps[n] = v; }
-	public int GetInteger(string n) { return Get<int>(n); }
-	public void SetTrigger(string n) { ps[n] = true; }
-	public void ResetTrigger(string n) { ps[n] = false; }
 	public void Play(string s, int layer = -1, float t = 0) { state = s; }
-	public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) { return new AnimatorStateInfo { n = state }; }
 }
 
 public class AudioClip : Object { public float length; }
 public class AudioSource : Behaviour {
 	public AudioClip clip, lastOneShot;
 	public float volume = 1, pitch = 1;
-	public bool loop, mute, playOnAwake = true;
 	public int oneShots;
 	public bool isPlaying { get; private set; }
 	public void Play() { isPlaying = true; }
@@ -93,7 +80,6 @@ public class Renderer : Behaviour {
 	bool own;
 	public string sortingLayerName = "Default";
 	public int sortingOrder;
-	public Material sharedMaterial { get { return m; } set { m = value; } }
 	public Material material { get { if (!own) { m = m == null ? new Material() : new Material(m); own = true; } return m; } set { m = value; own = true; } }
 	internal override void Cloned() { base.Cloned(); own = false; }
 }
@@ -104,7 +90,6 @@ public class ParticleSystemRenderer : Renderer { }
 [RequireComponent(typeof(ParticleSystemRenderer))]
 public class ParticleSystem : Component {
 	public Color startColor = Color.white;
-	public bool enableEmission = true;
 	public bool isPlaying { get; private set; }
 	public void Play() { isPlaying = true; }
 	public void Stop() { isPlaying = false; }

@@ -54,7 +54,6 @@ public struct Vector3 {
 	public Vector3 normalized { get { var m = magnitude; return m > 1e-5f ? this / m : zero; } }
 	public void Normalize() { this = normalized; }
 	public static float Dot(Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
-	public static Vector3 Cross(Vector3 a, Vector3 b) { return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x); }
 	public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
 	public static float Angle(Vector3 a, Vector3 b) { return Mathf.Acos(Mathf.Clamp(Dot(a.normalized, b.normalized), -1, 1)) * Mathf.Rad2Deg; }
 	public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { return a + (b - a) * Mathf.Clamp01(t); }
@@ -120,9 +119,7 @@ public struct Color {
 	public static Color grey { get { return gray; } }
 	public static Color red { get { return new Color(1, 0, 0); } }
 	public static Color green { get { return new Color(0, 1, 0); } }
-	public static Color blue { get { return new Color(0, 0, 1); } }
 	public static Color yellow { get { return new Color(1, .92156863f, .015686275f); } }
-	public static Color clear { get { return new Color(0, 0, 0, 0); } }
 	public static Color Lerp(Color x, Color y, float t) { t = Mathf.Clamp01(t); return new Color(x.r + (y.r - x.r) * t, x.g + (y.g - x.g) * t, x.b + (y.b - x.b) * t, x.a + (y.a - x.a) * t); }
 	public static Color operator +(Color x, Color y) { return new Color(x.r + y.r, x.g + y.g, x.b + y.b, x.a + y.a); }
 	public static Color operator -(Color x, Color y) { return new Color(x.r - y.r, x.g - y.g, x.b - y.b, x.a - y.a); }
@@ -148,7 +145,6 @@ public static class Mathf {
 	public static int Clamp(int v, int a, int b) { return v < a ? a : v > b ? b : v; }
 	public static float Clamp01(float v) { return Clamp(v, 0, 1); }
 	public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
-	public static float InverseLerp(float a, float b, float v) { return a == b ? 0 : Clamp01((v - a) / (b - a)); }
 	public static float MoveTowards(float a, float b, float d) { return Math.Abs(b - a) <= d ? b : a + Math.Sign(b - a) * d; }
 	public static float Sin(float f) { return (float)Math.Sin(f); }
 	public static float Cos(float f) { return (float)Math.Cos(f); }
@@ -159,18 +155,13 @@ public static class Mathf {
 	public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
 	public static float Sign(float f) { return f >= 0 ? 1 : -1; }
 	public static float Floor(float f) { return (float)Math.Floor(f); }
-	public static float Ceil(float f) { return (float)Math.Ceiling(f); }
 	public static float Round(float f) { return (float)Math.Round(f); }
-	public static int FloorToInt(float f) { return (int)Math.Floor(f); }
-	public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
 	public static int RoundToInt(float f) { return (int)Math.Round(f); }
 	public static float Repeat(float t, float l) { return t - Floor(t / l) * l; }
-	public static bool Approximately(float a, float b) { return Math.Abs(b - a) < Math.Max(1E-06f * Math.Max(Math.Abs(a), Math.Abs(b)), Epsilon * 8); }
 }
 
 public static class Random {
 	static System.Random r = new System.Random();
-	public static int seed { set { r = new System.Random(value); } }
 	public static float value { get { return (float)r.NextDouble(); } }
 	public static float Range(float a, float b) { return a + (b - a) * value; }
 	public static int Range(int a, int b) { return a >= b ? a : r.Next(a, b); }

@@ -22,7 +22,6 @@ public class Object {
 	public static Object Instantiate(Object o, Vector3 p, Quaternion r) { return Engine.Clone(o, true, p, r); }
 	public static void Destroy(Object o) { Engine.Destroy(o); }
 	public static void Destroy(Object o, float t) { Engine.Later(t, () => Engine.Destroy(o)); }
-	public static void DestroyImmediate(Object o) { Engine.Kill(o); }
 	public static void DontDestroyOnLoad(Object o) { (o as GameObject ?? ((Component)o).go).keep = true; }
 }
 
@@ -61,7 +60,6 @@ public sealed class GameObject : Object {
 	public void SendMessage(string m, SendMessageOptions o) { SendMessage(m, null, o); }
 	public static GameObject Find(string n) { return Engine.Objects.FirstOrDefault(g => g.nm == n && g.activeInHierarchy); }
 	public static GameObject FindGameObjectWithTag(string t) { return Engine.Objects.FirstOrDefault(g => g.tag == t && g.activeInHierarchy); }
-	public static GameObject FindWithTag(string t) { return FindGameObjectWithTag(t); }
 	public static GameObject[] FindGameObjectsWithTag(string t) { return Engine.Objects.Where(g => g.tag == t && g.activeInHierarchy).ToArray(); }
 	public Rigidbody2D rigidbody2D { get { return GetComponent<Rigidbody2D>(); } }
 	public Collider collider { get { return GetComponent<Collider>(); } }
@@ -116,7 +114,5 @@ public class MonoBehaviour : Behaviour {
 	public void StopCoroutine(string m) { Engine.Stop(c => (object)c.b == this && c.n == m); }
 	public void StopCoroutine(IEnumerator e) { Engine.Stop(c => c.s.Count > 0 && c.s.Last() == e); }
 	public void StopCoroutine(Coroutine k) { Engine.Stop(c => c == k); }
-	public void StopAllCoroutines() { Engine.Stop(c => (object)c.b == this); }
-	public static void print(object m) { Debug.Log(m); }
 }
 }

@@ -38,7 +38,6 @@ public sealed class Coroutine : YieldInstruction {
 public class AsyncOperation : YieldInstruction {
 	public bool isDone { get; internal set; }
 	public float progress { get; internal set; }
-	public bool allowSceneActivation = true;
 }
 
 public static class Time {
@@ -49,7 +48,6 @@ public static class Time {
 	public static float realtimeSinceStartup { get; internal set; }
 	public static int frameCount { get; internal set; }
 	public static float timeScale = 1;
-	public static float fixedDeltaTime { get { return Engine.FrameTime; } set { Engine.FrameTime = value; } }
 }
 
 public static class Input {
@@ -101,7 +99,6 @@ public struct LayerMask {
 	public static implicit operator int(LayerMask m) { return m.value; }
 	public static implicit operator LayerMask(int v) { return new LayerMask { value = v }; }
 	public static int NameToLayer(string n) { return string.IsNullOrEmpty(n) ? -1 : Array.IndexOf(names, n); }
-	public static string LayerToName(int l) { return l >= 0 && l < names.Length ? names[l] : ""; }
 }
 
 public static class PlayerPrefs {
@@ -122,10 +119,8 @@ public static class PlayerPrefs {
 	static T Get<T>(string k, T v) { object o; return D.TryGetValue(k, out o) && o is T ? (T)o : v; }
 	public static int GetInt(string k, int v = 0) { return Get(k, v); }
 	public static float GetFloat(string k, float v = 0) { return Get(k, v); }
-	public static string GetString(string k, string v = "") { return Get(k, v); }
 	public static void SetInt(string k, int v) { D[k] = v; }
 	public static void SetFloat(string k, float v) { D[k] = v; }
-	public static void SetString(string k, string v) { D[k] = v ?? ""; }
 	public static bool HasKey(string k) { return D.ContainsKey(k); }
 }
 

@@ -10,13 +10,11 @@ public class Transform : Component, IEnumerable {
 	internal Vector3 lp, ls = Vector3.one;
 	internal Quaternion lr = Quaternion.identity;
 	public Vector3 localPosition { get { return lp; } set { lp = value; } }
-	public Quaternion localRotation { get { return lr; } set { lr = value; } }
 	public Vector3 localScale { get { return ls; } set { ls = value; } }
 	public Vector3 position { get { return p ? p.TransformPoint(lp) : lp; } set { lp = p ? p.InverseTransformPoint(value) : value; } }
 	public Quaternion rotation { get { return p ? p.rotation * lr : lr; } set { lr = p ? Quaternion.Inverse(p.rotation) * value : value; } }
 	public Vector3 lossyScale { get { return p ? Vector3.Scale(p.lossyScale, ls) : ls; } }
 	public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-	public Vector3 localEulerAngles { get { return lr.eulerAngles; } set { lr = Quaternion.Euler(value); } }
 	public Vector3 right { get { return rotation * Vector3.right; } }
 	public Vector3 up { get { return rotation * Vector3.up; } }
 	public Vector3 forward { get { return rotation * Vector3.forward; } }
@@ -38,8 +36,6 @@ public class Transform : Component, IEnumerable {
 	static Vector3 Inv(Vector3 v) { return new Vector3(D(v.x), D(v.y), D(v.z)); }
 	public Vector3 TransformPoint(Vector3 v) { v = lp + lr * Vector3.Scale(ls, v); return p ? p.TransformPoint(v) : v; }
 	public Vector3 InverseTransformPoint(Vector3 v) { if (p) v = p.InverseTransformPoint(v); return Vector3.Scale(Quaternion.Inverse(lr) * (v - lp), Inv(ls)); }
-	public Vector3 TransformDirection(Vector3 v) { return rotation * v; }
-	public Vector3 InverseTransformDirection(Vector3 v) { return Quaternion.Inverse(rotation) * v; }
 	public void Translate(Vector3 v, Space s = Space.Self) { position += s == Space.Self ? rotation * v : v; }
 	public void Translate(float x, float y, float z, Space s = Space.Self) { Translate(new Vector3(x, y, z), s); }
 	public void Rotate(Vector3 e, Space s = Space.Self) { var q = Quaternion.Euler(e); if (s == Space.Self) lr = lr * q; else rotation = q * rotation; }
