@@ -60,6 +60,16 @@ public class ProgressTests
 		Assert.Equal(flag, Goat.transform.position);
 		Assert.Equal(modules, Modules());
 		Assert.Contains("Scene=\"Farm\" First=\"False\"", Saved("GoatSavedGames.gd"));
+		// the program ended and started again on the same data folder
+		Game.Do("send PauseButton OnClick", "send QuitToMenuButton OnClick", "wait 1");
+		Game.Start(true, Application.persistentDataPath);
+		Launch();
+		Assert.Equal(flag, Commands.Find("CheckpointFlag(Clone)").transform.position);
+		Assert.True(Goat.transform.position.x > flag.x);
+		Game.Do("send PauseButton OnClick", "send QuitToMenuButton OnClick", "wait 1", "send PlayButton OnClick", "wait 0.1", "send ClearCheckpoint OnClick");
+		Game.Start(true, Application.persistentDataPath);
+		Game.Do("send PlayButton OnClick", "wait 0.1");
+		Assert.Null(Commands.Find("ClearCheckpoint"));
 	}
 
 	[Fact]
@@ -139,9 +149,11 @@ public class ProgressTests
 		Game.Do("wait 1");
 		Assert.NotEqual("0", Game.Text("Score"));
 		Assert.Contains("WatchedCurrentCutscene=\"True\"", Saved("playerData.xml"));
+		Assert.Equal("Place a flag to come back here when you fall.", Game.Text("PromptText"));
 		Game.Do("send PauseButton OnClick", "send QuitToMenuButton OnClick", "wait 1");
 		Launch();
 		Assert.Null(Commands.Find("Cutscene"));
+		Assert.Null(Commands.Find("TutorialPrompt"));
 	}
 
 	[Fact]

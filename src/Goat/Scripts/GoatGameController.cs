@@ -141,7 +141,7 @@ public class GoatGameController {
 		cPoint = c;
 		current = new Saved { c = c, score = score, done = CurrentFinishedModuleCount, picks = new List<Vector3>(pickups) };
 		SaveCheckpoint();
-		WasFirstCheckpoint = !PlayerPrefs.HasKey("CHECKPOINT_TUTORIAL");
+		WasFirstCheckpoint = PlayerPrefs.GetInt("CHECKPOINT_TUTORIAL") == 0;
 		flag = null;
 		if(!first) {
 			player.GetComponent<GoatControls>().SpawnCheckpoint();
@@ -152,6 +152,7 @@ public class GoatGameController {
 
 	void SaveCheckpoint() {
 		CurrentEnvironment.SetCheckpoint(cPoint);
+		PlayerData.Save();
 		if(ObjectController.shouldSave)
 			ObjectController.saveGameData();
 	}

@@ -95,6 +95,7 @@ public class levelItemController : MonoBehaviour {
 
 	public void RemoveCheckpoint(){
 		CampaignManager.GetInstance().GetEnvironmentByID(envID).ClearCheckpoint();
+		PlayerData.Save();
 		checkpointButton.SetActive(false);
 	}
 

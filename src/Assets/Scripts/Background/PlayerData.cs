@@ -301,6 +301,9 @@ public class PlayerData
 						
 						if(childNode.Attributes.GetNamedItem("Checkpoint") != null && bool.Parse(childNode.Attributes.GetNamedItem("Checkpoint").Value))
 						{
+							saveData gameData = new saveData(Application.persistentDataPath + "/" + "GoatSavedGames.gd");
+							if(gameData.load() && gameData.getCheckPoint() != null && gameData.getCheckPoint().checkPointScene == env.GameScene)
+								env.SetCheckpoint(gameData.getCheckPoint());
 						}
 						
 						if(childNode.Attributes.GetNamedItem("Complete") != null)
