@@ -39,9 +39,11 @@ public class DataTests
 		Game.Do("send PlayButton OnClick", "wait 0.1", "send PlayLevel OnClick", "wait 1", "send SkipCutscene OnClick", "wait 1", "send RecordButton OnClick");
 		Assert.True(Everyplay.IsRecording());
 		Assert.True(Commands.Find("RecordButton") == null && Commands.Find("StopButton") != null);
-		Game.Do("send StopButton OnClick", "hit Pit", "wait 2");
-		Assert.False(Everyplay.IsRecording());
+		Game.Do("send StopButton OnClick");
 		Assert.NotNull(Commands.Find("RecordButton"));
+		// a recording running at death is stopped for the results
+		Game.Do("send RecordButton OnClick", "hit Pit", "wait 2");
+		Assert.False(Everyplay.IsRecording());
 		Assert.DoesNotContain("sharing", Game.Out("send UploadButton OnClick"));
 		Assert.Contains("Everyplay: would play the last recording", Game.Out("send WatchButton OnClick"));
 		Assert.Contains("Everyplay: would show the sharing window", Game.Out("send UploadButton OnClick"));

@@ -112,6 +112,7 @@ public class ProgressTests
 		Assert.Equal("/ 10", Game.Text("MiniScoreTarget"));
 		Game.Do("hit RunThroughNote", "wait 1");
 		Assert.Equal(0.5f, Game.Get<UIProgressBar>("AmpMeter").value, 2);
+		Assert.Equal("10", Game.Text("MiniScore"));
 		ToFinish();
 		Assert.Contains("ChallengeCompletedTitle", Game.Do("show"));
 		Game.Do("wait 5");

@@ -90,12 +90,14 @@ public class RunTests
 		Assert.Contains("ChallengeTitle: Reach the barn gig", shown);
 		Assert.Contains("Objective: Reach the barn gig\nObjectiveDesc: The Farm", shown);
 		Assert.Contains("RunRecords: 2\nTotalRecords: 752", shown);
+		Assert.Equal(GoatGameController.GetInstance().GetScore().ToString(), Game.Text("ResultScore"));
 		Assert.Null(Commands.Find("Controls"));
 		Game.Do("send RestartButton OnClick", "wait 1");
 		Assert.Null(Commands.Find("Results"));
 		Assert.True(X > 0 && X < 5);
 		Game.Do("hit Pit", "wait 2");
 		Assert.Equal("0", Game.Text("RunRecords"));
+		Assert.Equal(1, N("GoalResult(Clone)"));
 		Game.Do("send MenuButton OnClick", "wait 1");
 		Assert.Equal("SceneSelect", Application.loadedLevelName);
 	}

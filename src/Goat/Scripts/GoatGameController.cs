@@ -238,7 +238,10 @@ public class GoatGameController {
 
 	public void GameOver() {
 		GameActive = false;
-		GameObject.FindGameObjectWithTag(Tags.HUD).GetComponent<HUD>().ShowResults();
+		HUD hud = GameObject.FindGameObjectWithTag(Tags.HUD).GetComponent<HUD>();
+		if(EveryplaySDK.IsRecording())
+			hud.StopRecording();
+		hud.ShowResults();
 	}
 
 	public void MinigameCompleted() {

@@ -180,6 +180,7 @@ public class HUD : MonoBehaviour {
 				float t = (float)GoatGameController.GetInstance().GetMiniScore()/ (float)GoatGameController.GetInstance().MiniScoreTarget;
 				t = Mathf.Clamp(t,0,1);
 				ampMeter.SetTargetPerc(t);
+				miniScore.text = GoatGameController.GetInstance().GetMiniScore().ToString();
 				
 				softCurrencyLabel.GetComponent<CountToValue>().SetValue((int)PlayerData.SoftCurrency);
 			}

@@ -41,7 +41,9 @@ public class Results : MonoBehaviour {
 		challengeTitle.text = Localization.Get(CampaignManager.GetInstance().CurrentGoal.Name);
 		coinsLabel.text = GoatGameController.GetInstance().CollectedCoins.ToString();
 		totalCoinsLabel.text = PlayerData.SoftCurrency.ToString();
-		NGUITools.AddChild(goalContainer, goalPrefab).GetComponent<GoalResults>().SetupGoal(CampaignManager.GetInstance().CurrentGoal, false);
+		scoreValue.text = GoatGameController.GetInstance().GetScore().ToString();
+		if(goalContainer.transform.childCount == 0)
+			NGUITools.AddChild(goalContainer, goalPrefab).GetComponent<GoalResults>().SetupGoal(CampaignManager.GetInstance().CurrentGoal, false);
 		if(GoatGameController.GetInstance().IsMinigame)
 		{
 			SDKS.TrackEvent("Display_Skip");
