@@ -35,6 +35,14 @@ public class MenuTests
 		Assert.Equal("Swipe Mode", Game.Text("SwipeLabel"));
 		Assert.True(Game.Get<UIToggle>("MusicToggle").value && Game.Get<UIToggle>("SFXToggle").value);
 		Assert.False(PlayerData.MusicOn() || PlayerData.SFXOn() || !PlayerData.SwipeOn());
+		// music switched on in a level's pause menu plays the level's song at its volume, switched off mutes it
+		Game.Do("send CloseOptions OnClick", "send PlayButton OnClick", "wait 0.1", "send PlayLevel OnClick", "wait 1", "send SkipCutscene OnClick", "wait 1");
+		AudioSource music = Game.Get<AudioSource>("Music");
+		Assert.True(music.isPlaying && music.volume == 0);
+		Game.Do("send PauseButton OnClick", "send MusicToggle OnClick", "send ResumeButton OnClick", "wait 0.1");
+		Assert.True(music.isPlaying && music.volume == 1);
+		Game.Do("send PauseButton OnClick", "send MusicToggle OnClick", "wait 0.1");
+		Assert.Equal(0, music.volume);
 	}
 
 	[Fact]

@@ -183,7 +183,10 @@ public class ProgressTests
 		Game.Do("send SkipCutscene OnClick", "wait 1");
 		ToMinigame();
 		Assert.Equal("TutorialMinigame", Application.loadedLevelName);
-		ToFinish("hit RunThroughNote");
+		// a tip dismissed with OK leaves the next one free to show
+		Game.Do("hit BadNote", "wait 0.5", "send PromptOKButton OnClick", "hit RamNote", "wait 0.5");
+		Assert.Equal("Hit yellow notes to score.", Game.Text("PromptText"));
+		ToFinish("hit RunThroughNote", "hit RunThroughNote#2");
 		Game.Do("wait 5");
 		Assert.Equal("TutorialOutro", Game.Text("CutsceneText"));
 		Assert.Contains("TutorialOverTitle: Tutorial complete!", Game.Do("send SkipCutscene OnClick", "show"));

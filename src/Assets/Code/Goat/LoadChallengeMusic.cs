@@ -16,7 +16,7 @@ public class LoadChallengeMusic : MonoBehaviour {
 		source.Stop();
 		Goal goal = CampaignManager.GetInstance().CurrentGoal;
 		bool mini = GoatGameController.GetInstance().IsMinigame;
-		if (!PlayerData.MusicOn() || !(mini ? goal.HasMinigameSong() : goal.HasSong())) {
+		if (!(mini ? goal.HasMinigameSong() : goal.HasSong())) {
 			return;
 		}
 		string id = "" + (mini ? goal.MinigameSongID : goal.GameSongID);

@@ -17,7 +17,7 @@ public class Prompt : MonoBehaviour {
 	public void Show(string title, string text, float duration = 4)
 	{
 		CancelInvoke("Hide");
-		if(tutorialBox.gameObject.transform.localPosition != tutorialBox.to)
+		if(!gameObject.activeSelf || tutorialBox.gameObject.transform.localPosition != tutorialBox.to)
 		{
 			gameObject.SetActive(true);
 			tutorialBox.gameObject.transform.localPosition = tutorialBox.from;
