@@ -185,7 +185,7 @@ public static partial class Scenes
 		c.strings = Strings();
 		c.currencyLabel = Label("Records", m);
 		Sound(Make("MenuMusic", m), true);
-		Buttons(m, c, "PlayButton:playClick OptionsButton:optionClick RecordsButton:iapClick UpgradesButton:currencyClick StickersButton:ShowStickers MusicButton:ShowMusic AboutButton:ShowAbout HelpButton:helpClick MoreGamesButton:ShowMoreGames");
+		Buttons(m, c, "PlayButton:playClick OptionsButton:optionClick UpgradesButton:iapClick RecordsButton:currencyClick StickersButton:ShowStickers MusicButton:ShowMusic AboutButton:ShowAbout HelpButton:helpClick MoreGamesButton:ShowMoreGames");
 
 		GameObject o = c.optionMenu = Titled(Off("Options", m), "Options");
 		Add<OptionsMenu>(o, x =>
@@ -199,11 +199,11 @@ public static partial class Scenes
 
 		c.iapMenu = Titled(Off("Store", m), "Store");
 		UIScrollView[] sv = Shop(c.iapMenu);
-		c.itemsSV = sv[0];
-		c.IAP_ItemMenu = sv[0].gameObject;
-		c.currencySV = sv[1];
-		c.IAP_CurrencyMenu = sv[1].gameObject;
-		Buttons(c.iapMenu, c, "CloseStore:iapClose ShowUpgrades:IAP_OpenItemMenu ShowRecordPacks:IAP_OpenCurrencyMenu");
+		c.itemsSV = sv[1];
+		c.IAP_ItemMenu = sv[1].gameObject;
+		c.currencySV = sv[0];
+		c.IAP_CurrencyMenu = sv[0].gameObject;
+		Buttons(c.iapMenu, c, "CloseStore:iapClose ShowRecordPacks:IAP_OpenItemMenu ShowUpgrades:IAP_OpenCurrencyMenu");
 
 		c.helpMenu = Titled(Off("Help", m), "Tap to jump, swipe right to ram.");
 		Buttons(c.helpMenu, c, "CloseHelp:helpClose");

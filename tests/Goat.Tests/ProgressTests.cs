@@ -170,7 +170,7 @@ public class ProgressTests
 			Assert.Contains("LevelName: The Farm\nLevelDesc: " + next, Game.Do("send PlayButton OnClick", "wait 0.1", "show"));
 		}
 		Assert.Contains("LevelName: The City\nLevelDesc: Reach the street gig", Game.Do("show"));
-		Assert.Contains("EnvironmentUnlockLevel=\"1\"", Saved("playerData.xml"));
+		Assert.Contains("EnvironmentUnlockLevel=\"1\" PowerupUnlockLevel=\"4\"", Saved("playerData.xml"));
 		Assert.Contains("<Sticker ID=\"Rex\" />", Saved("playerData.xml"));
 		Assert.Contains("<EnvironmentData ID=\"0\" CurrentGoalID=\"4\" Checkpoint=\"False\" Complete=\"True\"", Saved("playerData.xml"));
 	}

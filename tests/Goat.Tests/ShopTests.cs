@@ -32,7 +32,9 @@ public class ShopTests
 		Assert.Equal("Not enough gold records.", Game.Text("PopUpText"));
 		Game.Do("send CloseStore OnClick");
 		Assert.NotNull(Commands.Find("Store"));
-		Game.Do("send NoButton OnClick", "send CloseStore OnClick");
+		Game.Do("send YesButton OnClick", "wait 0.1");
+		Assert.True(Commands.Find("RecordPacks") != null && Commands.Find("Upgrades") == null);
+		Game.Do("send CloseStore OnClick");
 		Assert.Null(Commands.Find("Store"));
 		StoreInventory.TestPurchasesSucceed = true;
 		Game.Do("send RecordsButton OnClick", "wait 0.1", "send Background#5 OnClick", "send ShowUpgrades OnClick", "wait 0.1");
@@ -69,5 +71,7 @@ public class ShopTests
 		Game.Do("send CloseIAPPopUp OnClick", "send SkipButton OnClick", "wait 6");
 		Assert.Equal("SceneSelect", Application.loadedLevelName);
 		Assert.Equal(2, CampaignManager.GetInstance().GetEnvironmentByID(0).CurrentGoal.ID);
+		Game.Start(true, Application.persistentDataPath);
+		Assert.Contains("Name: Platinum Records level 1\nDesc: Records turn platinum", Game.Do("send UpgradesButton OnClick", "wait 0.1", "show"));
 	}
 }

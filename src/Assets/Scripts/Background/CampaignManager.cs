@@ -63,6 +63,8 @@ public class CampaignManager
 		else if(!goal.IsInfinite && !env.IsComplete)
 		{
 			int next = env.IndexOfCurrentGoal() + 1;
+			// each mission goal done unlocks the next power-up
+			PlayerData.CurrentPowerupUnlockLevel++;
 			if(next < env.NumberOfGoals())
 				env.SetCurrentGoal(env.Goals[next].ID);
 			// the last mission goal done: the environment is complete and the next one opens
