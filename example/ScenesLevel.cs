@@ -73,7 +73,7 @@ public static partial class Scenes
 	{
 		GameObject g = Make("Goat", null, Tags.Player);
 		g.layer = Layers.RegularGoat;
-		Add<Rigidbody2D>(g);
+		Add<Rigidbody2D>(g, r => r.drag = 2);
 		Add<BoxCollider2D>(g);
 		Add<Animator>(g);
 		Add<PickupMagnet>(g, m => { m.range = 6; m.enabled = false; });

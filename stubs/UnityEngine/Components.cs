@@ -15,6 +15,7 @@ public class Rigidbody2D : Component {
 	public void AddForce(Vector2 f, ForceMode2D m = ForceMode2D.Force) { if (!isKinematic) velocity += f * (m == ForceMode2D.Force ? Engine.FrameTime * Time.timeScale : 1) / mass; }
 	internal void Step(float t) {
 		if (sleep) return;
+		v *= 1 / (1 + t * drag);
 		transform.position += (Vector3)(v * t);
 		if (!fixedAngle && angularVelocity != 0) transform.Rotate(0, 0, angularVelocity * t, Space.World);
 	}

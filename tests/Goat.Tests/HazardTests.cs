@@ -18,7 +18,7 @@ public class HazardTests
 
 	static void Until(Func<bool> done)
 	{
-		for (int i = 0; i < 300 && !done(); i++) Game.Do("wait 0.1");
+		for (int i = 0; i < 600 && !done(); i++) Game.Do("wait 0.1");
 		Assert.True(done());
 	}
 
@@ -94,6 +94,9 @@ public class HazardTests
 		Assert.Equal(745, PlayerData.SoftCurrency);
 		Game.Do("wait 3", "touch RamButton 900 300", "release RamButton 900 300", "wait 0.1", "hit Thrower", "wait 0.1");
 		Assert.Equal(throwers - 1, N("Thrower"));
+		Until(() => N("Goo(Clone)") > 0);
+		Game.Do("hit Goo(Clone)", "wait 1");
+		Assert.True(Goat.GetCurrentSpeed() < Goat.speed);
 		Until(() => Goat.transform.position.x > X("Seagull") - 2);
 		Game.Do("hit Seagull", "wait 0.1");
 		Assert.True(Goat.IsGrabbed());

@@ -15,7 +15,7 @@ public class ProgressTests
 
 	static void Until(string name)
 	{
-		for (int i = 0; i < 300 && Commands.Find(name) == null; i++) Game.Do("wait 0.1");
+		for (int i = 0; i < 1200 && Commands.Find(name) == null; i++) Game.Do("wait 0.1");
 	}
 
 	static void Launch() { Game.Do("send PlayButton OnClick", "wait 0.1", "send LevelItem(Clone) LaunchScene", "wait 3"); }

@@ -24,10 +24,14 @@ public class RunTests
 		Game.Do("wait 0.5");
 		Assert.True(X > x + 1);
 		Tap("JumpButton");
-		Assert.Equal(Goat.jumpSpeed, Goat.rigidbody2D.velocity.y);
+		Assert.True(Goat.rigidbody2D.velocity.y > 0);
 		Tap("RamButton");
 		Assert.True(Goat.IsRamming() && Goat.RamEffect.activeSelf);
-		Assert.Equal(Goat.ramSpeedForward, Goat.rigidbody2D.velocity.x, 3);
+		Assert.True(Goat.GetCurrentSpeed() > Goat.speed);
+		Game.Do("wait 2");
+		Assert.Equal(Goat.speed, Goat.GetCurrentSpeed());
+		Game.Do("hit Mud", "wait 1");
+		Assert.True(Goat.GetCurrentSpeed() < Goat.speed);
 	}
 
 	[Fact]
@@ -37,7 +41,7 @@ public class RunTests
 		Assert.Contains("SwipeText: Swipe Mode", Game.Do("send SwipeModeButton OnClick", "wait 0.1", "show"));
 		Assert.Contains("takes no touches", Game.Do("touch JumpButton 300 300"));
 		Game.Do("touch SwipePad 300 300", "release SwipePad 300 700", "wait 0.1");
-		Assert.Equal(Goat.jumpSpeed, Goat.rigidbody2D.velocity.y);
+		Assert.True(Goat.rigidbody2D.velocity.y > 0);
 		Assert.False(Goat.IsRamming());
 		Game.Do("touch SwipePad 300 300", "release SwipePad 800 300", "wait 0.1");
 		Assert.True(Goat.IsRamming());
