@@ -85,7 +85,7 @@ public static class Commands
 		Vector2 n = a.Length > 3 ? new Vector2(F(a[2]), F(a[3])) : new Vector2(-1, 0);
 		Collider2D oc = o.GetComponent<Collider2D>(), pc = p.GetComponent<Collider2D>();
 		bool trigger = oc != null && oc.isTrigger || pc != null && pc.isTrigger;
-		foreach (string s in a[0] == "leave" ? new[] { "Exit" } : new[] { "Enter", "Stay" })
+		Engine.Touch(p, o, a[0] == "hit", s =>
 		{
 			if (trigger)
 			{
@@ -97,7 +97,7 @@ public static class Commands
 				if (p && o) p.SendMessage("OnCollision" + s + "2D", new Collision2D(o, n));
 				if (o && p) o.SendMessage("OnCollision" + s + "2D", new Collision2D(p, -n));
 			}
-		}
+		});
 		return "";
 	}
 

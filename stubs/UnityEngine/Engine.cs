@@ -20,6 +20,7 @@ public static class Engine {
 	static Dictionary<string, Action> levels = new Dictionary<string, Action>();
 	static Dictionary<(Type, string), MethodInfo[]> ms = new Dictionary<(Type, string), MethodInfo[]>();
 	static List<Object> doomed = new List<Object>();
+	static List<(GameObject a, GameObject b, Action<string> meet)> touching = new List<(GameObject, GameObject, Action<string>)>();
 	static bool inFrame, building;
 
 	public static void RegisterLevel(string name, Action build) { levels[name] = build; }
@@ -36,10 +37,12 @@ public static class Engine {
 	public static void RunFrames(int count) { while (count-- > 0) Frame(); }
 	public static void RunSeconds(float seconds) { RunFrames((int)Math.Ceiling(seconds / FrameTime - 1e-4)); }
 	public static void PressKey(KeyCode key) { next.Add(key); }
+	// on: Enter now, Stay after each physics step till Exit (on false) or either object is gone or inactive
+	public static void Touch(GameObject a, GameObject b, bool on, Action<string> meet) { touching.RemoveAll(t => t.a == a && t.b == b); if (on) touching.Add((a, b, meet)); meet(on ? "Enter" : "Exit"); }
 	public static void Reset() {
 		pending = null; op = null; inFrame = false;
 		while (Objects.Count > 0) Kill(Objects[0].transform.root.go);
-		invs.Clear(); cos.Clear(); doomed.Clear(); keys.Clear(); next.Clear();
+		invs.Clear(); cos.Clear(); doomed.Clear(); touching.Clear(); keys.Clear(); next.Clear();
 		Time.time = Time.deltaTime = Time.unscaledTime = Time.unscaledDeltaTime = Time.realtimeSinceStartup = 0;
 		Time.frameCount = 0; Time.timeScale = 1;
 		Application.loadedLevelName = "";
@@ -57,6 +60,7 @@ public static class Engine {
 		if (dt > 0) {
 			foreach (var b in bs) Tick(b, "FixedUpdate");
 			foreach (var r in Objects.Where(g => g.activeInHierarchy).SelectMany(g => g.comps).OfType<Rigidbody2D>().ToArray()) if (!r.dead) r.Step(dt);
+			foreach (var t in touching.ToArray()) if (t.a && t.b && t.a.activeInHierarchy && t.b.activeInHierarchy) t.meet("Stay"); else touching.Remove(t);
 		}
 		foreach (var b in bs) Tick(b, "Update");
 		foreach (var i in invs.ToArray()) {

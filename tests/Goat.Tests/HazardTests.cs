@@ -47,7 +47,12 @@ public class HazardTests
 		int crates = N("Crate"), fences = N("Fence");
 		Game.Do("hit Crate", "wait 0.1");
 		Assert.Equal(crates, N("Crate"));
-		Game.Do("hit RagePowerup", "hit Fence", "wait 0.1");
+		float x = Goat.transform.position.x;
+		Game.Do("wait 0.5");
+		Assert.Equal(x, Goat.transform.position.x);
+		Game.Do("hit Ground 0 1", "wait 0.1");
+		Assert.True(Goat.rigidbody2D.velocity.y > 0);
+		Game.Do("leave Crate", "leave Ground", "hit RagePowerup", "hit Fence", "wait 0.1");
 		Assert.Equal(fences - 1, N("Fence"));
 		Assert.Equal(750, PlayerData.SoftCurrency);
 		Game.Do("wait 6", "touch RamButton 900 300", "release RamButton 900 300", "wait 0.1", "hit Spikes", "wait 0.1");
@@ -75,10 +80,7 @@ public class HazardTests
 	{
 		Play(new[] { "send UpgradesButton OnClick", "wait 0.1" }.Concat(Enumerable.Repeat("send Background OnClick", upgrades)).ToArray());
 		float x = X("BlackSmoke");
-		Game.Do("hit ShieldPowerup", "wait 0.1");
-		// the smoke's first touch only (hit sends Stay too, in which the smoke always kills)
-		Goat.SendMessage("OnTriggerEnter2D", Commands.Find("BlackSmoke").GetComponent<Collider2D>());
-		Game.Do("wait 0.1");
+		Game.Do("hit ShieldPowerup", "wait 0.1", "hit BlackSmoke", "leave BlackSmoke", "wait 0.1");
 		Assert.Equal(saved, GoatControls.goatState != GoatControls.GoatState.Dead);
 		Assert.Equal(saved, X("BlackSmoke") < x - 4);
 		Assert.Equal(!saved, Goat.shieldEffect.activeSelf);

@@ -66,7 +66,7 @@ public class PowerupTests
 		Assert.Equal("751", Game.Text("Records"));
 		Game.Do("hit Fence", "wait 1");
 		Assert.Equal(5, Engine.Objects.Count(g => g.name == "Coin(Clone)" && g.activeSelf));
-		Game.Do("hit Coin(Clone)", "hit PlatinumRecordsPowerup", "hit Record", "wait 1");
+		Game.Do("hit Coin(Clone)", "wait 0.1", "hit PlatinumRecordsPowerup", "hit Record", "wait 1");
 		Assert.Equal(4, Engine.Objects.Count(g => g.name == "Coin(Clone)" && g.activeSelf));
 		Assert.Equal(750, PlayerData.SoftCurrency);
 		Assert.Equal("750", Game.Text("Records"));
