@@ -158,6 +158,7 @@ public class GoatControls : MonoBehaviour {
 		ramBarSize = new Vector2(ramCoolDownTime * ramBarScale , 20);
 		ramCurrentCoolDownTime = ramCoolDownTime;
 		ramStartTime = 0f;
+		currentRamTime = ramTime;
 	}
 
 	void GoGoatGo()

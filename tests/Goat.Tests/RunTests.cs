@@ -38,6 +38,8 @@ public class RunTests
 	public void InSwipeModeTheButtonsGiveWayToThePadSwipeUpJumpsSwipeRightRams()
 	{
 		Play();
+		Game.Do("touch RamSwipePad 300 300", "release RamSwipePad 800 300", "wait 0.1");
+		Assert.True(Goat.RamEffect.activeSelf);
 		Assert.Contains("SwipeText: Swipe Mode", Game.Do("send SwipeModeButton OnClick", "wait 0.1", "show"));
 		Assert.Contains("takes no touches", Game.Do("touch JumpButton 300 300"));
 		Game.Do("touch SwipePad 300 300", "release SwipePad 300 700", "wait 0.1");
