@@ -639,12 +639,14 @@ public class GoatControls : MonoBehaviour {
 	{
 		if(coll.gameObject.tag == Tags.Danger)
 		{
-			if(HasShield() && shieldLevel >= 2)
+			if(HasShield() && shieldLevel >= (coll.gameObject.name.ToLower().Contains("smoke") ? 1 : 2))
 			{
 				if(coll.gameObject.name.ToLower().Contains("smoke") && shieldLevel >= 1)
 				{
 					BlackSmoke.isKnockBack = true;
 					DeactivateShield();
+					isRevive = true;
+					Invoke("disableRevive" , 0.5f);
 
 				}
 				if(coll.gameObject.name.ToLower().Contains("dangerblock") && shieldLevel >= 2)
@@ -705,7 +707,7 @@ public class GoatControls : MonoBehaviour {
 	{
 		if(coll.gameObject.tag == Tags.Danger)
 		{
-			if(goatState != GoatState.Dead)
+			if(goatState != GoatState.Dead && !isRevive)
 			{
 				if(coll.gameObject.name.ToLower().Contains("smoke"))
 				{

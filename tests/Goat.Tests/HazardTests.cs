@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using Soomla.Store;
 using UnityEngine;
 using Xunit;
 
@@ -12,8 +13,18 @@ public class HazardTests
 	static void Play(params string[] before)
 	{
 		Game.Start(true);
+		Launch(before);
+	}
+
+	static void Launch(params string[] before)
+	{
 		Game.Do(before);
 		Game.Do("send PlayButton OnClick", "wait 0.1", "send LevelItem(Clone) LaunchScene", "wait 3", "send SkipCutscene OnClick", "wait 1");
+	}
+
+	static string[] Upgrades(int n)
+	{
+		return new[] { "send UpgradesButton OnClick", "wait 0.1" }.Concat(Enumerable.Repeat("send Background OnClick", n)).ToArray();
 	}
 
 	static void Until(Func<bool> done)
@@ -73,17 +84,34 @@ public class HazardTests
 		Assert.Equal(records, Game.Text("TotalRecords"));
 	}
 
+	// the goat stays in the danger for a few physics steps after the shield took it
 	[Theory]
-	[InlineData(1, false)]
-	[InlineData(2, true)]
-	public void AShieldFromLevelTwoKnocksTheSmokeBack(int upgrades, bool saved)
+	[InlineData("BlackSmoke", 0, false)]
+	[InlineData("BlackSmoke", 1, true)]
+	[InlineData("DangerBlock", 2, true)]
+	public void AShieldTakesSmokeFromLevelOneAndLavaFromLevelTwoWhileTheGoatStaysInIt(string danger, int upgrades, bool saved)
 	{
-		Play(new[] { "send UpgradesButton OnClick", "wait 0.1" }.Concat(Enumerable.Repeat("send Background OnClick", upgrades)).ToArray());
+		Play(Upgrades(upgrades));
+		Game.Do("hit Record", "hit Record");
 		float x = X("BlackSmoke");
-		Game.Do("hit ShieldPowerup", "wait 0.1", "hit BlackSmoke", "leave BlackSmoke", "wait 0.1");
+		int records = PlayerData.SoftCurrency;
+		Game.Do("hit ShieldPowerup", "wait 0.1", "hit " + danger, "wait 0.1", "leave " + danger);
 		Assert.Equal(saved, GoatControls.goatState != GoatControls.GoatState.Dead);
-		Assert.Equal(saved, X("BlackSmoke") < x - 4);
+		Assert.Equal(saved, PlayerData.SoftCurrency == records);
+		Assert.Equal(saved && danger == "BlackSmoke", X("BlackSmoke") < x - 4);
 		Assert.Equal(!saved, Goat.shieldEffect.activeSelf);
+	}
+
+	[Fact]
+	public void AShieldFromLevelThreeBreaksACrateAndStays()
+	{
+		Game.Start(true);
+		StoreInventory.TestPurchasesSucceed = true;
+		Launch(new[] { "send RecordsButton OnClick", "wait 0.1", "send Background#2 OnClick" }.Concat(Upgrades(3)).ToArray());
+		int crates = N("Crate");
+		Game.Do("hit ShieldPowerup", "hit Crate", "wait 0.1");
+		Assert.Equal(crates - 1, N("Crate"));
+		Assert.True(Goat.HasShield());
 	}
 
 	[Fact]
@@ -109,6 +137,17 @@ public class HazardTests
 		Until(() => N("Pot(Clone)") > 0);
 		Game.Do("hit Pot(Clone)", "wait 0.1");
 		Assert.Equal(GoatControls.GoatState.Dead, GoatControls.goatState);
+	}
+
+	[Fact]
+	public void ASwooperThatCarriesTheGoatOffTheScreenLetsItGo()
+	{
+		Play();
+		// the first seagull is still ahead, off the screen: it takes the goat and is gone
+		int seagulls = N("Seagull");
+		Game.Do("hit Seagull", "wait 0.1");
+		Assert.Equal(seagulls - 1, N("Seagull"));
+		Assert.Equal(GoatControls.GoatState.Ready, GoatControls.goatState);
 	}
 
 	[Fact]

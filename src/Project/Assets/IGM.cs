@@ -11,6 +11,7 @@ public class IGM : MonoBehaviour {
 
 		foreach(string label in buttonName){
 			GameObject go = NGUITools.AddChild(gameObject,ButtonPrefab);
+			go.GetComponentInChildren<UILabel>().text = label;
 		}//END FOR
 
 		GetComponent<UIGrid>().Reposition();

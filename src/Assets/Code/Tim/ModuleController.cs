@@ -216,6 +216,7 @@ public class ModuleController : MonoBehaviour {
 			moduleQueue.AddRange(usedModules);
 			usedModules = new List<GameObject>();
 			ShuffleQueue();
+			currentModuleCount--;
 			AddNewModulePrefab();
 		}
 	}

@@ -22,6 +22,7 @@ public class Obstacle : MonoBehaviour
 			damage += damagePerPlayerHit;
 			if(damage >= health && health != 0){
 				Terminate();
+				return;
 			}
 			Hit ();
 			GoatControls _Player = coll.gameObject.GetComponent<GoatControls> ( );
@@ -44,7 +45,7 @@ public class Obstacle : MonoBehaviour
 				if(!IsFatal() && _Player.HasNonLethalDestoryShield()){
 					Terminate();
 				}
-				if( ! isHarmless){
+				else if( ! isHarmless){
 					_Player.DeactivateShield();
 					Terminate();
 				}

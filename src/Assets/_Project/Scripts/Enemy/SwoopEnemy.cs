@@ -75,6 +75,9 @@ public class SwoopEnemy : Enemy {
 			} 
 
 			if (IsOffscreen()) {
+				if (grabbedPlayer) {
+					player.GetComponent<GoatControls>().ReleaseGrab();
+				}
 				Destroy(this.gameObject);
 			}
 			break;
