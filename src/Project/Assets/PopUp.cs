@@ -33,7 +33,7 @@ public class PopUp : MonoBehaviour {
 		popUp.SetActive(true);
 		lblTitle = popUp.GetComponentInChildren<UILabel> ();
 		if (ptype == popUpType.IAP_currency) {
-			lblTitle.text = Localization.Get("IAP_PopUp");
+			lblTitle.text = Localization.Get("IAP_POPUP");
 		} else if (ptype == popUpType.QuitGame) {
 			lblTitle.text = Localization.Get("QUIT_POPUP");
 		} else if (ptype == popUpType.InsufficientFunds) {

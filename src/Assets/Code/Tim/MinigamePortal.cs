@@ -16,6 +16,7 @@ public class MinigamePortal : MonoBehaviour {
 					GoatGameController.GetInstance().SetSavedPlayerPosition(coll.gameObject.transform.position);
 				}
 				
+				triggered = true;
 				GoatGameController.GetInstance().LoadMinigame();
 				
 			}		

@@ -88,8 +88,9 @@ public class ModuleController : MonoBehaviour {
 	}
 	
 	public void ResetModules() {
-		// Destroy any active modules, except for the first one as it is in the scene
+		// Destroy any active or pending modules, except for the first one as it is in the scene
 		if (activeModules != null) {
+			activeModules.AddRange(modulesToAdd);
 			foreach (GameObject go in activeModules) {				
 				if (go != startModule) {
 					Destroy(go);

@@ -42,6 +42,7 @@ public class Results : MonoBehaviour {
 		coinsLabel.text = GoatGameController.GetInstance().CollectedCoins.ToString();
 		totalCoinsLabel.text = PlayerData.SoftCurrency.ToString();
 		scoreValue.text = GoatGameController.GetInstance().GetScore().ToString();
+		currentSong = null;
 		if(goalContainer.transform.childCount == 0)
 			NGUITools.AddChild(goalContainer, goalPrefab).GetComponent<GoalResults>().SetupGoal(CampaignManager.GetInstance().CurrentGoal, false);
 		if(GoatGameController.GetInstance().IsMinigame)

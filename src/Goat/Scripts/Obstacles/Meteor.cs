@@ -26,6 +26,7 @@ public class Meteor : MonoBehaviour {
 	void OnCollisionEnter2D(Collision2D coll){
 		if (coll.gameObject.tag == Tags.Player) {
 			if(!playedEffect && IsOnscreen() ){
+				playedEffect = true;
 				GameObject.FindGameObjectWithTag(Tags.AudioController).GetComponent<AudioController>().PlayMeteorEffect();
 			}
 			GoatControls _Player = coll.gameObject.GetComponent<GoatControls> ( );
@@ -47,12 +48,14 @@ public class Meteor : MonoBehaviour {
 		else if (coll.gameObject.tag == Tags.Ground) {
 			StartCoroutine(removeMeteor());	
 			if(!playedEffect && IsOnscreen() ){
+				playedEffect = true;
 				GameObject.FindGameObjectWithTag(Tags.AudioController).GetComponent<AudioController>().PlayMeteorEffect();
 			}
 		} 
 		else if(coll.gameObject.tag == Tags.Enemy){
 			Destroy(coll.gameObject);
 			if(!playedEffect && IsOnscreen() ){
+				playedEffect = true;
 				GameObject.FindGameObjectWithTag(Tags.AudioController).GetComponent<AudioController>().PlayMeteorEffect();
 			}
 		}

@@ -25,6 +25,7 @@ public class PickupMagnet : MonoBehaviour {
 	
 	public void TurnOn(float duration){
 		this.enabled = true;
+		CancelInvoke ("ShutOff");
 		Invoke ("ShutOff", duration);
 	}
 	

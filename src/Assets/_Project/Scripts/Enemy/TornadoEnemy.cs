@@ -82,7 +82,7 @@ public class TornadoEnemy : MonoBehaviour {
 						direction = - direction;
 					}
 				} else if (spinSize > .75f * spinCycleWidth) {
-					float goatScale = (1 - spinSize /spinCycleSpeed) * direction;
+					float goatScale = (1 - spinSize /spinCycleWidth) * direction;
 					goat.transform.localScale = new Vector3(goatScale,1,1);
 				} else {
 					goat.transform.localScale = new Vector3(direction,1,1);
