@@ -118,7 +118,7 @@ public class DragControllrer : MonoBehaviour {
 		
 			Debug.Log("1Current Swipe Mag: " + currentSwipe.magnitude);
 			Debug.Log("1Screen Width: " + Screen.width);
-			Debug.Log("1Ratio: " + (currentSwipe.magnitude / (float)Screen.width));
+			Debug.Log("1Ratio: " + (currentSwipe.magnitude / Screen.width));
 		}
 		
 	}
@@ -186,7 +186,7 @@ public class DragControllrer : MonoBehaviour {
 			
 				Debug.Log("2Current Swipe Mag: " + currentSwipe.magnitude);
 				Debug.Log("2Screen Width: " + Screen.width);
-				Debug.Log("2Ratio: " + (currentSwipe.magnitude / (float)Screen.width));
+				Debug.Log("2Ratio: " + (currentSwipe.magnitude / Screen.width));
 			}
 			sentRam = false;
 		}

@@ -16,7 +16,7 @@ public class TintAdjuster : MonoBehaviour {
 	void Start () {
 		Goal goal = CampaignManager.GetInstance().CurrentGoal;
 		if (!goal.IsTutorial) {
-			float progressPercentage = (float)goal.environment.IndexOfCurrentGoal() / (float)goal.environment.NumberOfGoals();
+			float progressPercentage = (float)goal.environment.IndexOfCurrentGoal() / goal.environment.NumberOfGoals();
 			actualColor = Color.Lerp(renderer.material.color, finishColor, progressPercentage);
 			SetLight(actualColor);
 		}

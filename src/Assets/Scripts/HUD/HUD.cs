@@ -85,7 +85,7 @@ public class HUD : MonoBehaviour {
 		{
 			needsToStartGame = true;
 		}
-		softCurrencyLabel.GetComponent<CountToValue>().HardSet((int)PlayerData.SoftCurrency);
+		softCurrencyLabel.GetComponent<CountToValue>().HardSet(PlayerData.SoftCurrency);
 		
 		if(currentGoal.IsTutorial)
 		{
@@ -167,7 +167,7 @@ public class HUD : MonoBehaviour {
 				undoCheckPointButton.SetActive(false);
 			}
 			regularScore.text = GoatGameController.GetInstance().GetScore().ToString();
-			softCurrencyLabel.GetComponent<CountToValue>().SetValue((int)PlayerData.SoftCurrency);
+			softCurrencyLabel.GetComponent<CountToValue>().SetValue(PlayerData.SoftCurrency);
 			if(!IsInvoking("CheckModule"))
 			{
 				Invoke("CheckModule", 0.25f);
@@ -177,12 +177,12 @@ public class HUD : MonoBehaviour {
 			var module = GameObject.FindGameObjectWithTag(Tags.ModuleController);
 			if(GoatGameController.GetInstance().GameActive && module != null)
 			{
-				float t = (float)GoatGameController.GetInstance().GetMiniScore()/ (float)GoatGameController.GetInstance().MiniScoreTarget;
+				float t = (float)GoatGameController.GetInstance().GetMiniScore()/ GoatGameController.GetInstance().MiniScoreTarget;
 				t = Mathf.Clamp(t,0,1);
 				ampMeter.SetTargetPerc(t);
 				miniScore.text = GoatGameController.GetInstance().GetMiniScore().ToString();
 				
-				softCurrencyLabel.GetComponent<CountToValue>().SetValue((int)PlayerData.SoftCurrency);
+				softCurrencyLabel.GetComponent<CountToValue>().SetValue(PlayerData.SoftCurrency);
 			}
 		}
 

@@ -26,12 +26,12 @@ public class HoldButton : MonoBehaviour
 			if(particleEffect!= null && !GoatGameController.isLowDevice) 
 			{
 				GameObject go = NGUITools.AddChild(this.gameObject, particleEffect);
-				go.transform.position = UICamera.mainCamera.ViewportToWorldPoint((Vector3)uvCoord);
+				go.transform.position = UICamera.mainCamera.ViewportToWorldPoint(uvCoord);
 				go.transform.localScale = new Vector3(1,1,1);
 			}
 			if(indicator!=null && CampaignManager.GetInstance().CurrentGoal.IsTutorial)
 			{
-				indicator.gameObject.transform.position = UICamera.mainCamera.ViewportToWorldPoint((Vector3)uvCoord);
+				indicator.gameObject.transform.position = UICamera.mainCamera.ViewportToWorldPoint(uvCoord);
 				indicator.ResetToBeginning();
 				indicator.PlayForward();
 			}
