@@ -13,9 +13,8 @@ public static partial class Scenes
 		Engine.RegisterLevel("SceneSelect", Menu);
 		foreach (string s in new[] { "Tutorial", "Farm", "City" })
 		{
-			string n = s;
-			Engine.RegisterLevel(n, () => Level(n));
-			Engine.RegisterLevel(n + "Minigame", Minigame);
+			Engine.RegisterLevel(s, () => Level(s));
+			Engine.RegisterLevel(s + "Minigame", Minigame);
 		}
 	}
 

@@ -1263,8 +1263,6 @@ public class GoatControls : MonoBehaviour {
 
 	public void GenerateMoney(int coinCount, Vector3 location, bool ignorePlatinum = false)
 	{
-		GameObject objectController = GameObject.FindGameObjectWithTag(Tags.ObjectController);
-
 		for(int i = 0; i < coinCount; i++)
 		{
 			GameObject coin = coinPool.GetCoin();

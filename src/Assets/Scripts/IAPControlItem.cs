@@ -39,7 +39,6 @@ public class IAPControlItem : MonoBehaviour {
 	
 	public void setCurrency(string name, int _quantity, string price, Sprite avatar, string _itemId){
 		iapController = GameObject.FindGameObjectWithTag(Tags.SDKS).GetComponent<IAPController>();
-		int iapPackAmount = iapController.GetCurrencyPackAmount(iapID);
 		type = PopUp.popUpType.IAP_currency;
 		//Set Name
         lblName.text = name;

@@ -47,19 +47,9 @@ public class levelItemController : MonoBehaviour {
 		}else{
 			lockIcon.SetActive(false);
 
-			float astepSize = 360f/totalChallenges*Mathf.Deg2Rad;
-			float angle = 0;
-			if(totalChallenges % 2 == 1){
-				angle = astepSize * 0.5f;
-			}
-
 			for(int i = 0; i < gigs.Length; i++){
 				gigs[i].SetActive(true);
 				if(i < totalChallenges){
-					float cosX = Mathf.Sin(angle) * radius;
-					float cosY = Mathf.Cos(angle) * radius;
-
-
 					if(i < currentChallenge || complete){
 						gigs[i].GetComponent<UITexture>().color = Color.gray;
 					}else if(i == currentChallenge){
@@ -67,7 +57,6 @@ public class levelItemController : MonoBehaviour {
 					}else{
 						gigs[i].GetComponent<UITexture>().color = Color.black;
 					}
-					angle += astepSize;
 				}else{
 					gigs[i].SetActive(false);
 				}

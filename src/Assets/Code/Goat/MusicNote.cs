@@ -73,8 +73,6 @@ public class MusicNote : MonoBehaviour {
 	
 	private void OnCollisionExit2D(Collision2D coll) {	
 		if (coll.gameObject.tag == Tags.Player) {			
-			GoatControls goat = coll.gameObject.GetComponent<GoatControls>();
-			
 			if (noteType == MusicNoteType.Ram) {				
 				transform.GetChild(0).gameObject.SetActive(false);
 			}

@@ -53,8 +53,7 @@ public class HUD : MonoBehaviour {
 		if(Application.isEditor)
 		{
 			
-			var s = Resources.Load("Strings", typeof(TextAsset)) as TextAsset;
-			Localization.LoadCSV(s);
+			Localization.LoadCSV(Resources.Load("Strings", typeof(TextAsset)) as TextAsset);
 			PlayerData.Load();
 		}
 		var currentGoal = CampaignManager.GetInstance().CurrentGoal;

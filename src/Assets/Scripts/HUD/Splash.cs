@@ -50,7 +50,7 @@ public class Splash : MonoBehaviour {
 			GoatGameController.GetInstance().StartChallenge();
 		}else
 		{
-			AsyncOperation async = Application.LoadLevelAsync("SceneSelect");
+			Application.LoadLevelAsync("SceneSelect");
 		}
 	}
 	

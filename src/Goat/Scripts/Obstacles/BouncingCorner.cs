@@ -15,7 +15,6 @@ public class BouncingCorner : MonoBehaviour {
 	void OnCollisionEnter2D(Collision2D coll) {
 		if (coll.gameObject.tag == Tags.Player){
 			GoatControls _goat = coll.gameObject.GetComponent<GoatControls>();
-			Vector3 _normal = coll.contacts[0].normal;
 			if(isStun){
 				_goat.cornerContact(true, new Vector2(tumble.x, tumble.y));
 			}

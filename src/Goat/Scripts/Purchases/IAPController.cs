@@ -27,12 +27,6 @@ public class IAPController : MonoBehaviour {
 		return market != null ? market.MarketItem.Price.ToString("0.00", CultureInfo.InvariantCulture) : "";
 	}
 
-	public int GetCurrencyPackAmount(string productId)
-	{
-		VirtualCurrencyPack pack = StoreInfo.GetItemByItemId(productId) as VirtualCurrencyPack;
-		return pack != null ? pack.CurrencyAmount : 0;
-	}
-
 	public void PurchaseIAP(string productId)
 	{
 		HUD hud = FindHUD();
