@@ -1164,7 +1164,7 @@ public class GoatControls : MonoBehaviour {
 
 		if(guitarSpinActive)
 		{	
-			Module playerModule = GameObject.FindGameObjectWithTag("ModuleController").GetComponent<ModuleController>().GetPlayerModule().GetComponent<Module>();
+			Module playerModule = GameObject.FindGameObjectWithTag(Tags.ModuleController).GetComponent<ModuleController>().GetPlayerModule().GetComponent<Module>();
 			float startPlatformHeight = playerModule.start.transform.position.y;
 			if(transform.position.y > startPlatformHeight + maxGuitarSpinHeight)
 			{

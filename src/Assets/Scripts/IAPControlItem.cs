@@ -91,8 +91,8 @@ public class IAPControlItem : MonoBehaviour {
 		lblDesc.text = Localization.Get(desc);
 		
 		//Set Price
-		if(curLevel < 5){
-			if(itemId == 6){
+		if(curLevel < Powerup.MaxPowerupLevel){
+			if(itemId == IAP_item.powerUp){
 				lblPrice.text = TuningData.PowerupChancePrices[curLevel].ToString();
 			}else{
 				lblPrice.text = TuningData.PowerupLevelPrices[curLevel].ToString();
@@ -118,7 +118,7 @@ public class IAPControlItem : MonoBehaviour {
 	}
 	
 	public void upgradeItem(){
-		if(curLevel >= 5 || locked){
+		if(curLevel >= Powerup.MaxPowerupLevel || locked){
 			return;
 		}
 		

@@ -159,7 +159,7 @@ public class PlayerData
 		softCurrency = 0;
 
 		powerupLevels = new List<int>();
-		for(int i = 0; i < 6; i++)
+		for(int i = 0; i < (int)Powerup.PowerupType.Count; i++)
 		{
 			powerupLevels.Add(0);
 			Debug.Log ("added powerup level"+i);
@@ -237,7 +237,7 @@ public class PlayerData
 		CurrentPowerupUnlockLevel = 1;
 
 		powerupLevels = new List<int>();
-		for(int i = 0; i < 6; i++)
+		for(int i = 0; i < (int)Powerup.PowerupType.Count; i++)
 		{
 			powerupLevels.Add(0);
 			Debug.Log ("added powerup level"+i);

@@ -50,7 +50,7 @@ public class Results : MonoBehaviour {
 			SDKS.TrackEvent("Display_Skip");
 			continueButton.SetActive(true);
 			skipCost.text = GameObject.FindGameObjectWithTag(Tags.SDKS).GetComponent<IAPController>()
-				.GetMarketPrice("com.fenrorix.goats.skipbonuslevel");
+				.GetMarketPrice(OurStoreAssets.SKIP_ID);
 			checkpointPanel.SetActive(false);
 			if(CampaignManager.GetInstance().CurrentGoal.IsTutorial)
 			{
@@ -150,7 +150,7 @@ public class Results : MonoBehaviour {
 	public void Continue()
 	{
 		GameObject.FindGameObjectWithTag(Tags.SDKS).GetComponent<IAPController>()
-				.PurchaseIAP("com.fenrorix.goats.skipbonuslevel");
+				.PurchaseIAP(OurStoreAssets.SKIP_ID);
 	}
 
 	public void CloseContinue()
