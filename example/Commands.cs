@@ -18,7 +18,7 @@ public static class Commands
 		{
 			switch (a[0])
 			{
-				case "wait": Engine.RunSeconds(F(a[1])); return "";
+				case "wait": Engine.RunSeconds(ParseFloat(a[1])); return "";
 				case "send": return Send(a);
 				case "touch": case "release": return Touch(a);
 				case "hit": case "leave": return Hit(a);
@@ -39,7 +39,7 @@ public static class Commands
 		return Engine.Objects.Where(g => g.name == name && g.activeInHierarchy).Skip(n - 1).FirstOrDefault();
 	}
 
-	static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+	static float ParseFloat(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
 	static string Missing(string n) { return "no active object " + n; }
 
@@ -65,7 +65,7 @@ public static class Commands
 		GameObject g = Find(a[1]);
 		if (g == null) return Missing(a[1]);
 		if (g.collider != null && !g.collider.enabled) return a[1] + " takes no touches now";
-		Vector2 p = new Vector2(F(a[2]), F(a[3]));
+		Vector2 p = new Vector2(ParseFloat(a[2]), ParseFloat(a[3]));
 		bool down = a[0] == "touch";
 		if (down) pressed = p;
 		UICamera.MouseOrTouch t = UICamera.GetTouch(0);
@@ -82,7 +82,7 @@ public static class Commands
 	{
 		GameObject o = Find(a[1]), p = GameObject.FindGameObjectWithTag(Tags.Player);
 		if (o == null || p == null) return Missing(o == null ? a[1] : "tagged Player");
-		Vector2 n = a.Length > 3 ? new Vector2(F(a[2]), F(a[3])) : new Vector2(-1, 0);
+		Vector2 n = a.Length > 3 ? new Vector2(ParseFloat(a[2]), ParseFloat(a[3])) : new Vector2(-1, 0);
 		Collider2D oc = o.GetComponent<Collider2D>(), pc = p.GetComponent<Collider2D>();
 		bool trigger = oc != null && oc.isTrigger || pc != null && pc.isTrigger;
 		Engine.Touch(p, o, a[0] == "hit", s =>

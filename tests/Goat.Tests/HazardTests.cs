@@ -7,8 +7,8 @@ using Xunit;
 public class HazardTests
 {
 	static GoatControls Goat { get { return Game.Get<GoatControls>("Goat"); } }
-	static int N(string name) { return Engine.Objects.Count(g => g.name == name && g.activeInHierarchy); }
-	static float X(string name) { return Commands.Find(name).transform.position.x; }
+	static int ActiveCount(string name) { return Engine.Objects.Count(g => g.name == name && g.activeInHierarchy); }
+	static float PositionX(string name) { return Commands.Find(name).transform.position.x; }
 
 	static void Play(params string[] before)
 	{
@@ -37,17 +37,17 @@ public class HazardTests
 	public void RamBreaksTheCrateAShieldTakesTheHitElseTheGoatTumblesAndLosesRecords()
 	{
 		Play();
-		int crates = N("Crate"), fences = N("Fence");
+		int crates = ActiveCount("Crate"), fences = ActiveCount("Fence");
 		Game.Do("touch RamButton 900 300", "release RamButton 900 300", "wait 0.1", "hit Crate", "wait 0.1");
-		Assert.Equal(crates - 1, N("Crate"));
+		Assert.Equal(crates - 1, ActiveCount("Crate"));
 		Game.Do("wait 2", "hit ShieldPowerup", "hit Crate", "wait 0.1");
-		Assert.Equal(crates - 2, N("Crate"));
+		Assert.Equal(crates - 2, ActiveCount("Crate"));
 		Assert.False(Goat.shieldEffect.activeSelf);
 		Assert.Equal(750, PlayerData.SoftCurrency);
-		int coins = N("Coin(Clone)");
+		int coins = ActiveCount("Coin(Clone)");
 		Game.Do("hit Fence", "wait 0.1");
-		Assert.Equal(coins + 5, N("Coin(Clone)"));
-		Assert.Equal(fences, N("Fence"));
+		Assert.Equal(coins + 5, ActiveCount("Coin(Clone)"));
+		Assert.Equal(fences, ActiveCount("Fence"));
 		Assert.Contains("Records: 745", Game.Do("wait 1", "show"));
 	}
 
@@ -55,16 +55,16 @@ public class HazardTests
 	public void UnrammedCrateBlocksRageSmashesAndSpikesKillEvenARam()
 	{
 		Play();
-		int crates = N("Crate"), fences = N("Fence");
+		int crates = ActiveCount("Crate"), fences = ActiveCount("Fence");
 		Game.Do("hit Crate", "wait 0.1");
-		Assert.Equal(crates, N("Crate"));
+		Assert.Equal(crates, ActiveCount("Crate"));
 		float x = Goat.transform.position.x;
 		Game.Do("wait 0.5");
 		Assert.Equal(x, Goat.transform.position.x);
 		Game.Do("hit Ground 0 1", "wait 0.1");
 		Assert.True(Goat.rigidbody2D.velocity.y > 0);
 		Game.Do("leave Crate", "leave Ground", "hit RagePowerup", "hit Fence", "wait 0.1");
-		Assert.Equal(fences - 1, N("Fence"));
+		Assert.Equal(fences - 1, ActiveCount("Fence"));
 		Assert.Equal(750, PlayerData.SoftCurrency);
 		Game.Do("wait 6", "touch RamButton 900 300", "release RamButton 900 300", "wait 0.1", "hit Spikes", "wait 0.1");
 		Assert.Equal(GoatControls.GoatState.Dead, GoatControls.goatState);
@@ -93,12 +93,12 @@ public class HazardTests
 	{
 		Play(Upgrades(upgrades));
 		Game.Do("hit Record", "hit Record");
-		float x = X("BlackSmoke");
+		float x = PositionX("BlackSmoke");
 		int records = PlayerData.SoftCurrency;
 		Game.Do("hit ShieldPowerup", "wait 0.1", "hit " + danger, "wait 0.1", "leave " + danger);
 		Assert.Equal(saved, GoatControls.goatState != GoatControls.GoatState.Dead);
 		Assert.Equal(saved, PlayerData.SoftCurrency == records);
-		Assert.Equal(saved && danger == "BlackSmoke", X("BlackSmoke") < x - 4);
+		Assert.Equal(saved && danger == "BlackSmoke", PositionX("BlackSmoke") < x - 4);
 		Assert.Equal(!saved, Goat.shieldEffect.activeSelf);
 	}
 
@@ -108,9 +108,9 @@ public class HazardTests
 		Game.Start(true);
 		StoreInventory.TestPurchasesSucceed = true;
 		Launch(new[] { "send RecordsButton OnClick", "wait 0.1", "send Background#2 OnClick" }.Concat(Upgrades(3)).ToArray());
-		int crates = N("Crate");
+		int crates = ActiveCount("Crate");
 		Game.Do("hit ShieldPowerup", "hit Crate", "wait 0.1");
-		Assert.Equal(crates - 1, N("Crate"));
+		Assert.Equal(crates - 1, ActiveCount("Crate"));
 		Assert.True(Goat.HasShield());
 	}
 
@@ -118,23 +118,23 @@ public class HazardTests
 	public void EnemiesHurtUnlessRammedSwoopersGrabAndThrowersThrow()
 	{
 		Play();
-		int throwers = N("Thrower");
+		int throwers = ActiveCount("Thrower");
 		Game.Do("hit Thrower", "wait 0.1");
 		Assert.Equal(GoatControls.GoatState.Stunned, GoatControls.goatState);
 		Assert.Equal(745, PlayerData.SoftCurrency);
 		Game.Do("wait 3", "touch RamButton 900 300", "release RamButton 900 300", "wait 0.1", "hit Thrower", "wait 0.1");
-		Assert.Equal(throwers - 1, N("Thrower"));
-		Until(() => N("Goo(Clone)") > 0);
+		Assert.Equal(throwers - 1, ActiveCount("Thrower"));
+		Until(() => ActiveCount("Goo(Clone)") > 0);
 		Game.Do("hit Goo(Clone)", "wait 1");
 		Assert.True(Goat.GetCurrentSpeed() < Goat.speed);
-		Until(() => Goat.transform.position.x > X("Seagull") - 2);
+		Until(() => Goat.transform.position.x > PositionX("Seagull") - 2);
 		Game.Do("hit Seagull", "wait 0.1");
 		Assert.True(Goat.IsGrabbed());
 		float y = Commands.Find("Seagull2").transform.position.y;
 		Game.Do("wait 1");
 		Assert.False(Goat.IsGrabbed());
 		Assert.True(Commands.Find("Seagull2").transform.position.y > y + 2);
-		Until(() => N("Pot(Clone)") > 0);
+		Until(() => ActiveCount("Pot(Clone)") > 0);
 		Game.Do("hit Pot(Clone)", "wait 0.1");
 		Assert.Equal(GoatControls.GoatState.Dead, GoatControls.goatState);
 	}
@@ -144,9 +144,9 @@ public class HazardTests
 	{
 		Play();
 		// the first seagull is still ahead, off the screen: it takes the goat and is gone
-		int seagulls = N("Seagull");
+		int seagulls = ActiveCount("Seagull");
 		Game.Do("hit Seagull", "wait 0.1");
-		Assert.Equal(seagulls - 1, N("Seagull"));
+		Assert.Equal(seagulls - 1, ActiveCount("Seagull"));
 		Assert.Equal(GoatControls.GoatState.Ready, GoatControls.goatState);
 	}
 
@@ -154,12 +154,12 @@ public class HazardTests
 	public void AShieldTakesAnEnemyOrAPot()
 	{
 		Play();
-		int throwers = N("Thrower");
+		int throwers = ActiveCount("Thrower");
 		Game.Do("hit ShieldPowerup", "hit Thrower", "wait 0.1");
-		Assert.Equal(throwers - 1, N("Thrower"));
+		Assert.Equal(throwers - 1, ActiveCount("Thrower"));
 		Assert.False(Goat.HasShield());
 		Game.Do("hit ShieldPowerup", "touch RamButton 900 300", "release RamButton 900 300");
-		Until(() => N("Pot(Clone)") > 0);
+		Until(() => ActiveCount("Pot(Clone)") > 0);
 		Game.Do("hit Pot(Clone)", "wait 0.1");
 		Assert.False(Goat.HasShield());
 		Assert.Equal(GoatControls.GoatState.Ready, GoatControls.goatState);

@@ -7,7 +7,7 @@ public class ProgressTests
 {
 	const string Ram = "touch RamButton 900 300\nrelease RamButton 900 300";
 	static GoatControls Goat { get { return Game.Get<GoatControls>("Goat"); } }
-	static int N(string name) { return Engine.Objects.Count(g => g.name == name && g.activeInHierarchy); }
+	static int ActiveCount(string name) { return Engine.Objects.Count(g => g.name == name && g.activeInHierarchy); }
 	static string Saved(string file) { return File.ReadAllText(Path.Combine(Application.persistentDataPath, file)); }
 	static string Modules() { return string.Join(",", Engine.Objects.Where(g => g.activeInHierarchy && g.GetComponent<Module>() != null).Select(g => g.name + g.transform.position)); }
 
@@ -81,9 +81,9 @@ public class ProgressTests
 		Vector3 first = Commands.Find("CheckpointFlag(Clone)").transform.position;
 		Game.Do("send CheckpointButton OnClick", "wait 0.1");
 		int records = PlayerData.SoftCurrency;
-		Assert.Equal(2, N("CheckpointFlag(Clone)"));
+		Assert.Equal(2, ActiveCount("CheckpointFlag(Clone)"));
 		Game.Do("send UndoCheckpointButton OnClick", "wait 0.5");
-		Assert.Equal(1, N("CheckpointFlag(Clone)"));
+		Assert.Equal(1, ActiveCount("CheckpointFlag(Clone)"));
 		Assert.Null(Commands.Find("UndoCheckpointButton"));
 		Assert.Equal(records, PlayerData.SoftCurrency);
 		Game.Do("hit Pit", "wait 2", "send LastCheckpointButton OnClick", "wait 0.1");
@@ -100,7 +100,7 @@ public class ProgressTests
 		Assert.NotNull(Commands.Find("RecordPacks"));
 		Game.Do("send CloseStoreButton OnClick", "wait 0.1");
 		Assert.Equal(1, Time.timeScale);
-		Assert.Equal(0, N("CheckpointFlag(Clone)"));
+		Assert.Equal(0, ActiveCount("CheckpointFlag(Clone)"));
 	}
 
 	[Fact]

@@ -6,7 +6,7 @@ public class RunTests
 {
 	static GoatControls Goat { get { return Game.Get<GoatControls>("Goat"); } }
 	static float X { get { return Goat.transform.position.x; } }
-	static int N(string name) { return Engine.Objects.Count(g => g.name == name && g.activeInHierarchy); }
+	static int ActiveCount(string name) { return Engine.Objects.Count(g => g.name == name && g.activeInHierarchy); }
 
 	static void Play()
 	{
@@ -54,10 +54,10 @@ public class RunTests
 	{
 		Play();
 		Tap("JumpButton"); Tap("JumpButton"); Tap("JumpButton");
-		Assert.Equal(2, N("JumpSmoke(Clone)"));
+		Assert.Equal(2, ActiveCount("JumpSmoke(Clone)"));
 		Game.Do("hit Ground 0 1");
 		Tap("JumpButton");
-		Assert.Equal(3, N("JumpSmoke(Clone)"));
+		Assert.Equal(3, ActiveCount("JumpSmoke(Clone)"));
 		Tap("RamButton");
 		Game.Do("wait 1.2");
 		Tap("RamButton");
@@ -67,7 +67,7 @@ public class RunTests
 		Assert.True(Goat.IsRamming());
 		Game.Do("wait 2", "send PauseButton OnClick");
 		Tap("JumpButton");
-		Assert.Equal(0, N("JumpSmoke(Clone)"));
+		Assert.Equal(0, ActiveCount("JumpSmoke(Clone)"));
 	}
 
 	[Fact]
@@ -103,7 +103,7 @@ public class RunTests
 		Assert.True(X > 0 && X < 5);
 		Game.Do("hit Pit", "wait 2");
 		Assert.Equal("0", Game.Text("RunRecords"));
-		Assert.Equal(1, N("GoalResult(Clone)"));
+		Assert.Equal(1, ActiveCount("GoalResult(Clone)"));
 		Game.Do("send MenuButton OnClick", "wait 1");
 		Assert.Equal("SceneSelect", Application.loadedLevelName);
 	}

@@ -3,10 +3,10 @@ using System.Collections.Generic;
 
 public class GoatGameController {
 	class Saved {
-		public checkpoint c;
+		public checkpoint point;
 		public float score;
-		public int done;
-		public List<Vector3> picks = new List<Vector3>();
+		public int finishedModuleCount;
+		public List<Vector3> pickups = new List<Vector3>();
 	}
 
 	public static bool isLowDevice;
@@ -67,7 +67,7 @@ public class GoatGameController {
 		previous = null;
 		have2CheckPoints = false;
 		cPoint = env.hasCheckpoint ? env.GetCheckpoint() : null;
-		current = cPoint == null ? null : new Saved { c = cPoint };
+		current = cPoint == null ? null : new Saved { point = cPoint };
 		playerPosition = cPoint == null ? Vector3.zero : cPoint.position;
 		IsMinigame = isMinigame;
 		Load(isMinigame ? env.MinigameScene : env.GameScene, false);
@@ -139,7 +139,7 @@ public class GoatGameController {
 		have2CheckPoints = cPoint != null;
 		previous = have2CheckPoints ? current : null;
 		cPoint = c;
-		current = new Saved { c = c, score = score, done = CurrentFinishedModuleCount, picks = new List<Vector3>(pickups) };
+		current = new Saved { point = c, score = score, finishedModuleCount = CurrentFinishedModuleCount, pickups = new List<Vector3>(pickups) };
 		SaveCheckpoint();
 		WasFirstCheckpoint = PlayerPrefs.GetInt("CHECKPOINT_TUTORIAL") == 0;
 		flag = null;
@@ -163,7 +163,7 @@ public class GoatGameController {
 		have2CheckPoints = false;
 		current = previous;
 		previous = null;
-		cPoint = current.c;
+		cPoint = current.point;
 		playerPosition = cPoint.position;
 		SaveCheckpoint();
 		if(flag != null)
@@ -199,10 +199,10 @@ public class GoatGameController {
 			return;
 		}
 		playerPosition = cPoint.position;
-		pickups = new List<Vector3>(current.picks);
+		pickups = new List<Vector3>(current.pickups);
 		score = current.score;
 		Restart();
-		CurrentFinishedModuleCount = current.done;
+		CurrentFinishedModuleCount = current.finishedModuleCount;
 		CalcCheckpointCost();
 	}
 
@@ -231,7 +231,7 @@ public class GoatGameController {
 	}
 
 	public void loadSaveCheckPoint() {
-		current = new Saved { c = cPoint, score = score };
+		current = new Saved { point = cPoint, score = score };
 		IsMinigame = false;
 		RestartFromCheckpoint();
 	}

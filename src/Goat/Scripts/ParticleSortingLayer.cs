@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class ParticleSortingLayer : MonoBehaviour {
 	
-	// --- Sets the sorting order of particle particleSystem based on inspector input.
+	// --- Sets the sorting order of particle system based on inspector input.
 
 	public string pLayer = "FrontForeground";
 	public int pOrder = 1;

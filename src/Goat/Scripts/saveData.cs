@@ -40,7 +40,7 @@ public class saveData {
 		XmlDocument doc = new XmlDocument();
 		doc.Load(path);
 		XmlElement top = doc.DocumentElement;
-		score = F(top, "Score");
+		score = ReadFloat(top, "Score");
 		for(int i = 0; i < levels.Length; i++)
 			levels[i] = int.Parse(top.GetAttribute("Item" + i));
 		XmlElement c = (XmlElement)top.SelectSingleNode("Checkpoint");
@@ -49,9 +49,9 @@ public class saveData {
 			cPoint = new checkpoint();
 			cPoint.checkPointScene = c.GetAttribute("Scene");
 			cPoint.firstCheckpoint = bool.Parse(c.GetAttribute("First"));
-			cPoint.position = V(c);
+			cPoint.position = ReadVector(c);
 			foreach(XmlElement m in c.SelectNodes("Module"))
-				cPoint.savedModules.Add(new SavedModulePosition(m.GetAttribute("Name"), V(m)));
+				cPoint.savedModules.Add(new SavedModulePosition(m.GetAttribute("Name"), ReadVector(m)));
 		}
 		return true;
 	}
@@ -82,11 +82,11 @@ public class saveData {
 		return e;
 	}
 
-	static float F(XmlElement e, string key) {
+	static float ReadFloat(XmlElement e, string key) {
 		return float.Parse(e.GetAttribute(key), CultureInfo.InvariantCulture);
 	}
 
-	static Vector3 V(XmlElement e) {
-		return new Vector3(F(e, "X"), F(e, "Y"), F(e, "Z"));
+	static Vector3 ReadVector(XmlElement e) {
+		return new Vector3(ReadFloat(e, "X"), ReadFloat(e, "Y"), ReadFloat(e, "Z"));
 	}
 }
