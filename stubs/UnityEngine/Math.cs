@@ -81,9 +81,9 @@ public struct Quaternion {
 	public static Quaternion AngleAxis(float a, Vector3 v) { v = v.normalized * Mathf.Sin(a * Mathf.Deg2Rad / 2); return new Quaternion(v.x, v.y, v.z, Mathf.Cos(a * Mathf.Deg2Rad / 2)); }
 	public static Quaternion Euler(float x, float y, float z) { return AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward); }
 	public static Quaternion Euler(Vector3 e) { return Euler(e.x, e.y, e.z); }
-	static float N(float r) { r = r * Mathf.Rad2Deg % 360; return r < 0 ? r + 360 : r + 0f; }
+	static float Degrees(float r) { r = r * Mathf.Rad2Deg % 360; return r < 0 ? r + 360 : r + 0f; }
 	public Vector3 eulerAngles {
-		get { return new Vector3(N((float)Math.Asin(Mathf.Clamp(2 * (w * x - y * z), -1, 1))), N((float)Math.Atan2(2 * (w * y + x * z), 1 - 2 * (x * x + y * y))), N((float)Math.Atan2(2 * (w * z + x * y), 1 - 2 * (x * x + z * z)))); }
+		get { return new Vector3(Degrees((float)Math.Asin(Mathf.Clamp(2 * (w * x - y * z), -1, 1))), Degrees((float)Math.Atan2(2 * (w * y + x * z), 1 - 2 * (x * x + y * y))), Degrees((float)Math.Atan2(2 * (w * z + x * y), 1 - 2 * (x * x + z * z)))); }
 		set { this = Euler(value); }
 	}
 	public static Quaternion Inverse(Quaternion q) { var n = Dot(q, q); return new Quaternion(-q.x / n, -q.y / n, -q.z / n, q.w / n); }

@@ -9,10 +9,10 @@ public class Object {
 	internal bool dead;
 	internal string nm = "";
 	public virtual string name { get { return nm; } set { nm = value; } }
-	static bool N(Object o) { return (object)o == null || o.dead; }
-	public static bool operator ==(Object a, Object b) { return N(a) ? N(b) : !N(b) && (object)a == (object)b; }
+	static bool IsGone(Object o) { return (object)o == null || o.dead; }
+	public static bool operator ==(Object a, Object b) { return IsGone(a) ? IsGone(b) : !IsGone(b) && (object)a == (object)b; }
 	public static bool operator !=(Object a, Object b) { return !(a == b); }
-	public static implicit operator bool(Object o) { return !N(o); }
+	public static implicit operator bool(Object o) { return !IsGone(o); }
 	public override bool Equals(object o) { return o is Object ? this == (Object)o : o == null && dead; }
 	public override int GetHashCode() { return base.GetHashCode(); }
 	public override string ToString() { return name + " (" + GetType().Name + ")"; }

@@ -53,9 +53,9 @@ public static class Time {
 public static class Input {
 	public static bool GetKey(KeyCode k) { return Engine.keys.Contains(k); }
 	public static bool GetKeyDown(KeyCode k) { return Engine.keys.Contains(k); }
-	public static bool GetKey(string n) { return GetKey(K(n)); }
-	public static bool GetKeyDown(string n) { return GetKey(K(n)); }
-	static KeyCode K(string n) { KeyCode k; Enum.TryParse(n.Replace(" ", ""), true, out k); return k; }
+	public static bool GetKey(string n) { return GetKey(KeyNamed(n)); }
+	public static bool GetKeyDown(string n) { return GetKey(KeyNamed(n)); }
+	static KeyCode KeyNamed(string n) { KeyCode k; Enum.TryParse(n.Replace(" ", ""), true, out k); return k; }
 }
 
 public static class Screen {
@@ -102,26 +102,26 @@ public struct LayerMask {
 }
 
 public static class PlayerPrefs {
-	static Dictionary<string, object> d;
-	static CultureInfo I = CultureInfo.InvariantCulture;
-	static string F { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt"); } }
-	static Dictionary<string, object> D { get { if (d == null) Load(); return d; } }
+	static Dictionary<string, object> values;
+	static CultureInfo Invariant = CultureInfo.InvariantCulture;
+	static string FilePath { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt"); } }
+	static Dictionary<string, object> Values { get { if (values == null) Load(); return values; } }
 	internal static void Load() {
-		d = new Dictionary<string, object>();
-		if (File.Exists(F)) foreach (var l in File.ReadAllLines(F)) {
+		values = new Dictionary<string, object>();
+		if (File.Exists(FilePath)) foreach (var l in File.ReadAllLines(FilePath)) {
 			var p = l.Split(' ');
 			if (p.Length != 3) continue;
 			var v = Uri.UnescapeDataString(p[2]);
-			d[Uri.UnescapeDataString(p[1])] = p[0] == "i" ? int.Parse(v, I) : p[0] == "f" ? float.Parse(v, I) : (object)v;
+			values[Uri.UnescapeDataString(p[1])] = p[0] == "i" ? int.Parse(v, Invariant) : p[0] == "f" ? float.Parse(v, Invariant) : (object)v;
 		}
 	}
-	public static void Save() { File.WriteAllLines(F, D.Select(e => (e.Value is int ? "i " : e.Value is float ? "f " : "s ") + Uri.EscapeDataString(e.Key) + " " + Uri.EscapeDataString(Convert.ToString(e.Value, I)))); }
-	static T Get<T>(string k, T v) { object o; return D.TryGetValue(k, out o) && o is T ? (T)o : v; }
+	public static void Save() { File.WriteAllLines(FilePath, Values.Select(e => (e.Value is int ? "i " : e.Value is float ? "f " : "s ") + Uri.EscapeDataString(e.Key) + " " + Uri.EscapeDataString(Convert.ToString(e.Value, Invariant)))); }
+	static T Get<T>(string k, T v) { object o; return Values.TryGetValue(k, out o) && o is T ? (T)o : v; }
 	public static int GetInt(string k, int v = 0) { return Get(k, v); }
 	public static float GetFloat(string k, float v = 0) { return Get(k, v); }
-	public static void SetInt(string k, int v) { D[k] = v; }
-	public static void SetFloat(string k, float v) { D[k] = v; }
-	public static bool HasKey(string k) { return D.ContainsKey(k); }
+	public static void SetInt(string k, int v) { Values[k] = v; }
+	public static void SetFloat(string k, float v) { Values[k] = v; }
+	public static bool HasKey(string k) { return Values.ContainsKey(k); }
 }
 
 public static class Resources {

@@ -29,13 +29,13 @@ public class Transform : Component, IEnumerable {
 		if (p) p.kids.Remove(this);
 		p = v;
 		if (v) v.kids.Add(this);
-		if (stay) { position = wp; rotation = wr; ls = v ? Vector3.Scale(ws, Inv(v.lossyScale)) : ws; }
+		if (stay) { position = wp; rotation = wr; ls = v ? Vector3.Scale(ws, Reciprocal(v.lossyScale)) : ws; }
 		if (v && v.go.prefab) Engine.Prefab(go); else Engine.Refresh(go, true);
 	}
-	static float D(float f) { return f == 0 ? 0 : 1 / f; }
-	static Vector3 Inv(Vector3 v) { return new Vector3(D(v.x), D(v.y), D(v.z)); }
+	static float Reciprocal(float f) { return f == 0 ? 0 : 1 / f; }
+	static Vector3 Reciprocal(Vector3 v) { return new Vector3(Reciprocal(v.x), Reciprocal(v.y), Reciprocal(v.z)); }
 	public Vector3 TransformPoint(Vector3 v) { v = lp + lr * Vector3.Scale(ls, v); return p ? p.TransformPoint(v) : v; }
-	public Vector3 InverseTransformPoint(Vector3 v) { if (p) v = p.InverseTransformPoint(v); return Vector3.Scale(Quaternion.Inverse(lr) * (v - lp), Inv(ls)); }
+	public Vector3 InverseTransformPoint(Vector3 v) { if (p) v = p.InverseTransformPoint(v); return Vector3.Scale(Quaternion.Inverse(lr) * (v - lp), Reciprocal(ls)); }
 	public void Translate(Vector3 v, Space s = Space.Self) { position += s == Space.Self ? rotation * v : v; }
 	public void Translate(float x, float y, float z, Space s = Space.Self) { Translate(new Vector3(x, y, z), s); }
 	public void Rotate(Vector3 e, Space s = Space.Self) { var q = Quaternion.Euler(e); if (s == Space.Self) lr = lr * q; else rotation = q * rotation; }
