@@ -1,9 +1,9 @@
-// The scenes the game loads by name, built in code as the scene files would hold them (art blank).
+// The scenes the game loads by name, built in code as the scene files would hold them (art blank): the register,
+// the builders' helpers, Splash, Loading and the menu.
 using System;
 using System.Linq;
 using UnityEngine;
 
-// The scenes as code: each builder makes what its scene file would hold (art left blank).
 public static partial class Scenes
 {
 	public static void RegisterAll()

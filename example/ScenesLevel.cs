@@ -1,4 +1,5 @@
-// The scenes the game loads by name, built in code as the scene files would hold them (art blank).
+// The level and minigame scenes, built in code as their scene files would hold them (art blank): the goat's world,
+// the modules with their obstacles, notes and enemies, and the HUD.
 using System;
 using System.Linq;
 using UnityEngine;
