@@ -10,10 +10,10 @@ namespace UnityEngine {
 public static class Engine {
 	public static float FrameTime = 1f / 30f;
 	public static List<GameObject> Objects { get; } = new List<GameObject>();
-	internal class Inv { public MonoBehaviour b; public string n; public float at, rep; public Action a; }
+	internal class Invocation { public MonoBehaviour behaviour; public string method; public float at, repeatRate; public Action action; }
 	internal const BindingFlags BF = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-	internal static List<Inv> invs = new List<Inv>();
-	internal static List<Coroutine> cos = new List<Coroutine>();
+	internal static List<Invocation> invocations = new List<Invocation>();
+	internal static List<Coroutine> coroutines = new List<Coroutine>();
 	internal static HashSet<KeyCode> keys = new HashSet<KeyCode>(), next = new HashSet<KeyCode>();
 	internal static string pending;
 	internal static AsyncOperation op;
@@ -42,7 +42,7 @@ public static class Engine {
 	public static void Reset() {
 		pending = null; op = null; inFrame = false;
 		while (Objects.Count > 0) Kill(Objects[0].transform.root.go);
-		invs.Clear(); cos.Clear(); doomed.Clear(); touching.Clear(); keys.Clear(); next.Clear();
+		invocations.Clear(); coroutines.Clear(); doomed.Clear(); touching.Clear(); keys.Clear(); next.Clear();
 		Time.time = Time.deltaTime = Time.unscaledTime = Time.unscaledDeltaTime = Time.realtimeSinceStartup = 0;
 		Time.frameCount = 0; Time.timeScale = 1;
 		Application.loadedLevelName = "";
@@ -63,18 +63,18 @@ public static class Engine {
 			foreach (var t in touching.ToArray()) if (t.a && t.b && t.a.activeInHierarchy && t.b.activeInHierarchy) t.meet("Stay"); else touching.Remove(t);
 		}
 		foreach (var b in bs) Tick(b, "Update");
-		foreach (var i in invs.ToArray()) {
-			if (i.at > Time.time || !invs.Contains(i)) continue;
-			if (i.rep > 0) i.at += i.rep; else invs.Remove(i);
-			if (i.a != null) i.a();
-			else if (i.b) Send(i.b, i.n);
-			else invs.Remove(i);
+		foreach (var i in invocations.ToArray()) {
+			if (i.at > Time.time || !invocations.Contains(i)) continue;
+			if (i.repeatRate > 0) i.at += i.repeatRate; else invocations.Remove(i);
+			if (i.action != null) i.action();
+			else if (i.behaviour) Send(i.behaviour, i.method);
+			else invocations.Remove(i);
 		}
-		foreach (var c in cos.ToArray()) {
+		foreach (var c in coroutines.ToArray()) {
 			if (c.done) continue;
-			if (!c.b || !c.b.go.activeInHierarchy) { c.done = true; cos.Remove(c); continue; }
-			var k = c.w as Coroutine; var a = c.w as AsyncOperation;
-			if (c.f < Time.frameCount && Time.time >= c.until && (k == null || k.done) && (a == null || a.isDone)) Step(c);
+			if (!c.behaviour || !c.behaviour.go.activeInHierarchy) { c.done = true; coroutines.Remove(c); continue; }
+			var k = c.waitingFor as Coroutine; var a = c.waitingFor as AsyncOperation;
+			if (c.frame < Time.frameCount && Time.time >= c.until && (k == null || k.done) && (a == null || a.isDone)) Step(c);
 		}
 		foreach (var b in bs) Tick(b, "LateUpdate");
 		inFrame = false;
@@ -103,7 +103,7 @@ public static class Engine {
 		var act = b.go.activeInHierarchy;
 		var run = !b.dead && b.enabled && act;
 		if (run && (b.st & 4) == 0) { b.st |= 4; Send(b, "OnEnable"); }
-		else if (!run && (b.st & 4) != 0) { b.st &= ~4; Send(b, "OnDisable"); if (!act) Stop(k => (object)k.b == b); }
+		else if (!run && (b.st & 4) != 0) { b.st &= ~4; Send(b, "OnDisable"); if (!act) Stop(k => (object)k.behaviour == b); }
 	}
 
 	internal static bool Send(Component c, string n, object v = null) {
@@ -125,31 +125,31 @@ public static class Engine {
 		return false;
 	}
 
-	internal static void Later(float t, Action a) { invs.Add(new Inv { at = Time.time + t, a = a }); }
+	internal static void Later(float t, Action a) { invocations.Add(new Invocation { at = Time.time + t, action = a }); }
 	internal static Coroutine Start(MonoBehaviour b, IEnumerator e, string n) {
 		if (!b.go.activeInHierarchy) { Debug.LogError("Coroutine couldn't be started because the the game object '" + b.name + "' is inactive!"); return null; }
-		var c = new Coroutine { b = b, n = n };
-		c.s.Push(e);
-		cos.Add(c);
+		var c = new Coroutine { behaviour = b, method = n };
+		c.stack.Push(e);
+		coroutines.Add(c);
 		Step(c);
 		return c;
 	}
-	internal static void Stop(Func<Coroutine, bool> f) { foreach (var c in cos.Where(f).ToArray()) { c.done = true; cos.Remove(c); } }
+	internal static void Stop(Func<Coroutine, bool> f) { foreach (var c in coroutines.Where(f).ToArray()) { c.done = true; coroutines.Remove(c); } }
 	static void Step(Coroutine c) {
-		c.w = null; c.until = 0;
-		while (c.s.Count > 0 && !c.done) {
-			var e = c.s.Peek();
+		c.waitingFor = null; c.until = 0;
+		while (c.stack.Count > 0 && !c.done) {
+			var e = c.stack.Peek();
 			bool more;
 			try { more = e.MoveNext(); } catch (Exception x) { Debug.LogException(x); break; }
-			if (!more) { c.s.Pop(); continue; }
+			if (!more) { c.stack.Pop(); continue; }
 			var y = e.Current;
-			if (y is IEnumerator) { c.s.Push((IEnumerator)y); continue; }
-			if (y is WaitForSeconds) c.until = Time.time + ((WaitForSeconds)y).s; else c.w = y;
-			c.f = Time.frameCount;
+			if (y is IEnumerator) { c.stack.Push((IEnumerator)y); continue; }
+			if (y is WaitForSeconds) c.until = Time.time + ((WaitForSeconds)y).seconds; else c.waitingFor = y;
+			c.frame = Time.frameCount;
 			return;
 		}
 		c.done = true;
-		cos.Remove(c);
+		coroutines.Remove(c);
 	}
 
 	internal static void Destroy(Object o) { if (!o || o is Transform) return; if (!inFrame) Kill(o); else if (!doomed.Contains(o)) doomed.Add(o); }
@@ -159,7 +159,7 @@ public static class Engine {
 		if (g == null && c == null) { o.dead = true; return; }
 		var cs = g != null ? g.transform.Tree().SelectMany(t => t.go.comps).ToList() : new List<Component> { c };
 		foreach (var b in cs.OfType<MonoBehaviour>()) if ((b.st & 4) != 0) { b.st &= ~4; Send(b, "OnDisable"); }
-		foreach (var b in cs.OfType<MonoBehaviour>()) { if ((b.st & 1) != 0) Send(b, "OnDestroy"); Stop(k => (object)k.b == b); }
+		foreach (var b in cs.OfType<MonoBehaviour>()) { if ((b.st & 1) != 0) Send(b, "OnDestroy"); Stop(k => (object)k.behaviour == b); }
 		foreach (var x in cs) x.dead = true;
 		if ((object)c != null) { c.go.comps.Remove(c); return; }
 		foreach (var t in g.transform.Tree()) { t.go.dead = true; Objects.Remove(t.go); }

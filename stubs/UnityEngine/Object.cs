@@ -100,19 +100,19 @@ public class Behaviour : Component {
 }
 
 public class MonoBehaviour : Behaviour {
-	public void Invoke(string m, float t) { Engine.invs.Add(new Engine.Inv { b = this, n = m, at = Time.time + t }); }
-	public void InvokeRepeating(string m, float t, float r) { Engine.invs.Add(new Engine.Inv { b = this, n = m, at = Time.time + t, rep = r }); }
-	public void CancelInvoke() { Engine.invs.RemoveAll(i => (object)i.b == this); }
-	public void CancelInvoke(string m) { Engine.invs.RemoveAll(i => (object)i.b == this && i.n == m); }
-	public bool IsInvoking() { return Engine.invs.Any(i => (object)i.b == this); }
-	public bool IsInvoking(string m) { return Engine.invs.Any(i => (object)i.b == this && i.n == m); }
+	public void Invoke(string m, float t) { Engine.invocations.Add(new Engine.Invocation { behaviour = this, method = m, at = Time.time + t }); }
+	public void InvokeRepeating(string m, float t, float r) { Engine.invocations.Add(new Engine.Invocation { behaviour = this, method = m, at = Time.time + t, repeatRate = r }); }
+	public void CancelInvoke() { Engine.invocations.RemoveAll(i => (object)i.behaviour == this); }
+	public void CancelInvoke(string m) { Engine.invocations.RemoveAll(i => (object)i.behaviour == this && i.method == m); }
+	public bool IsInvoking() { return Engine.invocations.Any(i => (object)i.behaviour == this); }
+	public bool IsInvoking(string m) { return Engine.invocations.Any(i => (object)i.behaviour == this && i.method == m); }
 	public Coroutine StartCoroutine(IEnumerator e) { return Engine.Start(this, e, null); }
 	public Coroutine StartCoroutine(string m, object v = null) {
 		var mi = GetType().GetMethod(m, Engine.BF);
 		return Engine.Start(this, (IEnumerator)mi.Invoke(this, mi.GetParameters().Length == 0 ? null : new[] { v }), m);
 	}
-	public void StopCoroutine(string m) { Engine.Stop(c => (object)c.b == this && c.n == m); }
-	public void StopCoroutine(IEnumerator e) { Engine.Stop(c => c.s.Count > 0 && c.s.Last() == e); }
+	public void StopCoroutine(string m) { Engine.Stop(c => (object)c.behaviour == this && c.method == m); }
+	public void StopCoroutine(IEnumerator e) { Engine.Stop(c => c.stack.Count > 0 && c.stack.Last() == e); }
 	public void StopCoroutine(Coroutine k) { Engine.Stop(c => c == k); }
 }
 }

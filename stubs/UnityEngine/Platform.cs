@@ -25,15 +25,15 @@ public enum KeyCode {
 [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public class RequireComponent : Attribute { internal Type t; public RequireComponent(Type t) { this.t = t; } }
 
 public class YieldInstruction { }
-public sealed class WaitForSeconds : YieldInstruction { internal float s; public WaitForSeconds(float s) { this.s = s; } }
+public sealed class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float s) { seconds = s; } }
 public sealed class Coroutine : YieldInstruction {
-	internal MonoBehaviour b;
-	internal Stack<IEnumerator> s = new Stack<IEnumerator>();
-	internal object w;
+	internal MonoBehaviour behaviour;
+	internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
+	internal object waitingFor;
 	internal float until;
-	internal int f;
+	internal int frame;
 	internal bool done;
-	internal string n;
+	internal string method;
 }
 public class AsyncOperation : YieldInstruction {
 	public bool isDone { get; internal set; }
